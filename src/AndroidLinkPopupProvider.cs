@@ -1,0 +1,123 @@
+using UnityEngine;
+
+/// <summary>
+/// Реализует показ всплывающего окна AndroidLinkPopup для сбора трафика
+/// </summary>
+public class AndroidLinkPopupProvider : MonoBehaviour, IAdsProvider {
+    bool isAdShow = false;
+    bool haveContent = false;
+    bool isCached = false;
+    bool isProviderEnable = true;
+    string[] buttons = new string[] { "No, thanks", "Get it now!" };
+
+    //------------------------------------------
+    //								IProvider
+    //------------------------------------------
+    void CheckPopupContent(){
+        // Content counts as present only when title, text and URL are all non-empty; once set,
+        // haveContent is never cleared by this class.
+        if(PluginManager.GetRemoteParameter("LINK_POPUP_TITLE") != string.Empty && PluginManager.GetRemoteParameter("LINK_POPUP_TEXT") != string.Empty && PluginManager.GetRemoteParameter("LINK_POPUP_URL") != string.Empty) {
+            haveContent = true;
+        }
+    }
+
+    void ClickButton(string button){
+        // Clicks are matched by button label, so changing the labels in buttons also changes which
+        // clicks are recognised here.
+        if(button == buttons[0]) {
+            OnEndOfAd();
+        } else if (button == buttons[1]) {
+            Application.OpenURL(PluginManager.GetRemoteParameter("LINK_POPUP_URL"));
+            OnEndOfAd();
+        }
+    }
+
+    protected void OnFalseBackFromBackground(){if(FalseBackFromBackgroundEvent != null)FalseBackFromBackgroundEvent();}
+    protected void OnAdFail(){if(AdFailEvent != null)AdFailEvent();}
+    protected void OnEndOfAd(){if(EndOfAdEvent != null)EndOfAdEvent();}
+    protected void OnEndOfMoreGames(){if(EndOfMoreGamesEvent != null)EndOfMoreGamesEvent();}
+    protected void OnBannerHide(){if(BannerHideEvent != null)BannerHideEvent();}
+    protected void OnBannerNotShown(){if(BannerIsNotShownEvent != null)BannerIsNotShownEvent();}
+
+    public void Initialize(Transform parent,string[] ids)
+    {
+        if(Logger.DEBUG)Logger.Log("Start LinkPopup Initialization");
+        
+        if(parent != null) {
+            transform.parent = parent;
+        } 
+        
+        if (PluginManager.IsPluginManagerReady) {
+            CheckPopupContent();
+        } else {
+            // When the plugin manager is not ready yet, content is checked later from its ready
+            // event; until then ShowAd returns false.
+            PluginManager.PluginManagerIsReadyEvent += this.CheckPopupContent;
+        }
+        
+        // Each call to Initialize adds another handler, so initialising twice makes one click act
+        // twice.
+        PluginManager.PopupButtonClickEvent += this.ClickButton;
+        
+        if(Logger.DEBUG)Logger.Log("Finish LinkPopup Initialization");
+    }
+
+    public void Initialize(string[] ids) {Initialize(null,ids);}
+    public AdType[] GetAdTypes(){return new AdType[]{AdType.small};}
+
+    public bool ShowAd(){return ShowAd(AdType.small);}
+    public bool ShowAd(AdType type)
+    {
+        if (!PluginManager.IsPluginManagerReady)
+            return false;
+
+        if(!haveContent) {
+            if(Logger.DEBUG)Logger.Log("You dont have content for link popup on server,please ad tags : LINK_POPUP_TITLE LINK_POPUP_TEXT LINK_POPUP_URL");
+
+            return false;
+        }
+        
+        if(type == AdType.small) {
+            // Only the small type shows the popup; any other AdType returns false.
+            PluginManager.ShowPopup(PluginManager.GetRemoteParameter("LINK_POPUP_TITLE"), PluginManager.GetRemoteParameter("LINK_POPUP_TEXT"), buttons);
+            // isAdShow is set to true here and is never reset by this class.
+            isAdShow = true;
+
+            return true;
+        }
+        
+        return false;
+    }
+
+    public bool ShowMoreGames()
+    {
+        return false;
+    }
+
+    public bool ShowBanner(BannerPosition bannerPosition, Vector2 suggestedSize, bool showOnlyInSuggestedSize)
+    {
+        return false; // it is not supported
+    }
+
+    public bool ShowBanner(BannerPosition bannerPosition)
+    {
+        return false; // it is not supported
+    }
+
+    public bool HideBanner()
+    {
+        return false; // it is not supported
+    }
+
+    public bool IsAdShowed{get{return isAdShow;}}
+    public bool IsBannerShowed{get{return false;}}//it is not supported
+    public bool IsProviderEnable{get{return isProviderEnable;}set{isProviderEnable = value;}}
+    public bool IsCached{get{return isCached;}}
+
+    public event AdAction FalseBackFromBackgroundEvent;
+    public event AdAction AdFailEvent;
+    public event AdAction EndOfAdEvent;
+    public event AdAction EndOfMoreGamesEvent;
+    public event AdAction BannerHideEvent;
+    public event AdAction BannerIsNotShownEvent;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class OpenFacebookCommand : ButtonCommand
+{
+	private void Start()
+	{
+	}
+
+	/// <summary>
+	/// A press does only what the base handler does.
+	/// </summary>
+	protected override void HandlePressed(Button button)
+	{
+		base.HandlePressed(button);
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Generic delegate shapes used by the plugin events.
+/// </summary>
+public delegate void PMAction();
+
+public delegate void PMActionInt(int value);
+
+public delegate void PMActionString(string value);
+
+public delegate void PMActionStrings(string[] value);
+
+public delegate void PMAction<T>(T t);
+
+public delegate void PMAction<T,K>(T t, K k);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Same shapes as PMAction, kept as a separate type, so the two are not interchangeable.
+/// </summary>
+public delegate void PMNAction<T>(T t);
+
+public delegate void PMNAction<T,K>(T t, K k);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Keys used only in the editor.
+/// </summary>
+public enum PrefNamesEditor
+{
+	GameSettings
+}

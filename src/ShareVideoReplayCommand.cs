@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShareVideoReplayCommand : ButtonCommand
+{
+	protected override void HandlePressed(Button button)
+	{
+		base.HandlePressed(button);
+		// Shares the most recent recording.
+		VideoReplayManager.Instance.ShareLastVideo();
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Keys for SetVideoManagerMetadata.
+/// </summary>
+public enum VideoManagerMetadata
+{
+    level,
+    level_name,
+    score
+}
