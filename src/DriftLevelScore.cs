@@ -21,7 +21,7 @@ public class DriftLevelScore : IScore
 		// With infinite time neither score nor stars change, so earlier values stay.
 		if( !GameManager.Instance.IsInfiniteTime )
 		{
-			if( GameManager.Instance.GameResult == GameResult.PlayerVictory )
+			if( GameManager.Instance.GameResult == GameResult.Success )
 			{
 				this.finalScore = this.CalculateTimeScore();
 				this.StarCount = this.CalculateStarsCount();

@@ -396,13 +396,13 @@ public class EndScreen : MonoBehaviour
 		{
 			ScoreDatabase.Instance.GetAllData();
 		}
-		else if (GameSettings.Instance.levelSettings.GameMode < GameMode.Default && GameManager.Instance.GameResult == GameResult.Success)
+		else if (GameSettings.Instance.levelSettings.GameMode < GameMode.RoofDriftFreestyle && GameManager.Instance.GameResult == GameResult.Success)
 		{
 			BestScoresHelper.Check (scoreData.time, scoreData.scoreFinal);
 		}
 		
 		
-		if (BestScoresHelper.bestScoresList != null && GameSettings.Instance.levelSettings.GameMode < GameMode.Default)
+		if (BestScoresHelper.bestScoresList != null && GameSettings.Instance.levelSettings.GameMode < GameMode.RoofDriftFreestyle)
 		{
 			float worldBestTimeScore = BestScoresHelper.GetBestTime (scoreData.time);
 			if (worldBestTimeScore > 0)

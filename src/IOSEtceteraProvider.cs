@@ -97,6 +97,7 @@ public class IOSEtceteraProvider : MonoBehaviour
 
 	public void ShowPopup(string title, string message, string[] buttons)
 	{
+		Device.NativeAlert.Show(title, message, buttons, OnPopupClick);
 	}
 
 	public void ShowPrompt(string title, string message, string[] placeHolders, bool autocomplete)

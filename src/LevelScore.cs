@@ -27,7 +27,7 @@ public class LevelScore : IScore
 	{
 		if( !GameManager.Instance.IsInfiniteTime )
 		{
-			if( GameManager.Instance.GameResult == GameResult.PlayerVictory )
+			if( GameManager.Instance.GameResult == GameResult.Success )
 			{
 				this.finalScore = this.CalculateTimeScore();
 				this.StarCount = this.CalculateStarsCount();

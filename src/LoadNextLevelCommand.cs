@@ -33,7 +33,7 @@ public class LoadNextLevelCommand : LoadLevelCommand {
 				
 				if (notLast && GameManager.Instance
 						.CurrentModeScoreData[index + 1].levelState 
-						!= GameManager.ScoreData.LevelState.Locked) {
+						!= LevelState.Locked) {
 					levelToLoad = levelList[index + 1];
 					return;
 				} else {

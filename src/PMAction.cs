@@ -3,14 +3,16 @@ using UnityEngine;
 /// <summary>
 /// Generic delegate shapes used by the plugin events.
 /// </summary>
-public delegate void PMAction();
+public delegate void AdAction();
 
-public delegate void PMActionInt(int value);
+public delegate void AdActionInt(int value);
 
-public delegate void PMActionString(string value);
+public delegate void AdActionString(string value);
 
-public delegate void PMActionStrings(string[] value);
+public delegate void AdActionStrings(string[] value);
 
-public delegate void PMAction<T>(T t);
+public delegate void AdActionDoubleString(string value, string value2);
 
-public delegate void PMAction<T,K>(T t, K k);
+public delegate void AdAction<T>(T t);
+
+public delegate void AdAction<T,K>(T t, K k);

@@ -84,7 +84,7 @@ public class UnitySceneManager
         // Only devices rated above Mid get the scenery-specific scene, e.g. "game_" plus
         // SceneryName; others load plain "game".
         if( sceneName == GameSceneName &&
-		   (Performance.DevicePerformance.Instance.PerformanceClass > Performance.DeviceClass.Mid) )
+		   (Performance.DevicePerformance.Instance.PerformanceClass > Performance.DevicePerformanceClass.Medium) )
         {
             sceneName = GameSceneName + "_" + Settings.GameSettings.Instance.levelSettings.SceneryName;
         }

@@ -159,9 +159,9 @@ public class VideoReplayManager
         int id = Array.IndexOf(levelList, Settings.GameSettings.Instance.levelSettings.LevelName);
         LevelScoreData lvlScores = GameManager.Instance.CurrentModeScoreData[id];
         
-        PluginManager.SetVideoMetadata(VideoManagerMetadata.level, Settings.GameSettings.Instance.levelSettings.LevelName.Replace("level", string.Empty));
-        PluginManager.SetVideoMetadata(VideoManagerMetadata.level_name, Settings.GameSettings.Instance.levelSettings.GameMode.ToString().Replace("Roof", string.Empty));
-        PluginManager.SetVideoMetadata(VideoManagerMetadata.score, lvlScores.scoreFinal.ToString());
+        PluginManager.SetVideoManagerMetadata(VideoManagerMetadata.level, Settings.GameSettings.Instance.levelSettings.LevelName.Replace("level", string.Empty));
+        PluginManager.SetVideoManagerMetadata(VideoManagerMetadata.level_name, Settings.GameSettings.Instance.levelSettings.GameMode.ToString().Replace("Roof", string.Empty));
+        PluginManager.SetVideoManagerMetadata(VideoManagerMetadata.score, lvlScores.scoreFinal.ToString());
     }
     
     

@@ -64,8 +64,8 @@ namespace IAP
             // stored value rather than zero.
             previousStarCount = GetCurencyStarCount();
 
-            PluginManager.PurchaseInappSucesfullEvent += HandlePluginManagerPurchaseInappSucesfullEvent;
-            PluginManager.PurchaseInappFailEvent += HandlePluginManagerPurchaseInappFailEvent;
+            PluginManager.PurchaseSucesfullEvent += HandlePluginManagerPurchaseInappSucesfullEvent;
+            PluginManager.PurchaseFailEvent += HandlePluginManagerPurchaseInappFailEvent;
 
             PluginManager.RestoreInappsSuccessfullEvent += HandlePluginManagerRestoreInappsSuccessfullEvent;
             PluginManager.RestoreInappsFailEvent += HandlePluginManagerRestoreInappsFailEvent;

@@ -5,7 +5,8 @@ using System.Collections;
 /// <summary>
 /// This class is used to dimming background xample screens when menu is enabled. Color for background and menu can be adjsuted on prefab level.
 /// </summary>
-public class DimmerMenus : MonoBehaviour {
+public class Dimmer : MonoBehaviour {
+	public static Dimmer Instance;
 
 	/// <summary>
 	/// Menu names on which dim should be enabled.
@@ -44,6 +45,7 @@ public class DimmerMenus : MonoBehaviour {
 	/// </summary>
 	private void Awake ()
 	{
+		Instance = this;
 		this.mesh = this.GetComponent<MeshFilter>().sharedMesh;
 		this.mesh.colors = this.colorsTransparent;
 	}

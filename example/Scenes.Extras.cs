@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The menu scene's dimmed background and the game scene's cameras.
+/// </summary>
+public static partial class Scenes
+{
+    static partial void MenuSceneExtras(GameObject root)
+    {
+        GameObject background = Child(root, "Background", typeof(MeshFilter), typeof(MeshRenderer));
+        background.transform.position = new Vector3(0, 0, 5);
+        background.GetComponent<MeshFilter>().sharedMesh = Quad(20, 14);
+        BelsarioDimmer dimmer = background.AddComponent<BelsarioDimmer>();
+        dimmer.animationTime = 0.25f;
+        dimmer.menus = new List<BelsarioDimmer.DimHelperClass>();
+        foreach (string menu in new[] { "Settings", "Store", "GameMode" }) {
+            BelsarioDimmer.DimHelperClass dim = new BelsarioDimmer.DimHelperClass();
+            dim.menuName = menu;
+            dim.dimColor = new Color(0, 0, 0, 0.6f);
+            dim.fadeOutOnClose = true;
+            dimmer.menus.Add(dim);
+        }
+    }
+
+    static partial void GameSceneExtras(GameObject root)
+    {
+        GameObject cameraObject = Child(root, "MainCamera", typeof(Camera));
+        cameraObject.tag = "MainCamera";
+        CarCameras chase = cameraObject.AddComponent<CarCameras>();
+        Transform vehicle = root.transform.Find("Vehicle");
+        chase.target = vehicle;
+        chase.distance = 8;
+        chase.pitchAngle = 15;
+        Child(root, "FlyCamera", typeof(FlyThrough));
+    }
+
+    public static Mesh Quad(float width, float height)
+    {
+        Mesh mesh = new Mesh();
+        mesh.vertices = new[] {
+            new Vector3(-width / 2, -height / 2, 0), new Vector3(width / 2, -height / 2, 0),
+            new Vector3(-width / 2, height / 2, 0), new Vector3(width / 2, height / 2, 0)
+        };
+        mesh.colors = new Color[4];
+        return mesh;
+    }
+}
+
+public static partial class Commands
+{
+    static partial void ShowExtras(GameObject go, ref string line)
+    {
+        if (go.GetComponent<Camera>() != null || go.GetComponent<FlyThrough>() != null) {
+            line += " at " + go.transform.position + " facing " + go.transform.eulerAngles;
+        }
+    }
+}

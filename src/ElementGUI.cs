@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the GUI's touchable elements.
+/// </summary>
+public class ElementGUI : MonoBehaviour
+{
+}

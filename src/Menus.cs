@@ -1,0 +1,6 @@
+/// <summary>
+/// The menus namespace that RetryLevelCommand and RetryLevelWithModeMenuCommand import.
+/// </summary>
+namespace Menus
+{
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// A switch whose state is kept in PlayerPrefs (1 on, 0 off) under the pref's name. The saved state
+/// is shown and applied with SetValue on start, and again on each change.
+/// </summary>
+public class PrefSwitchButtonCommand : SwitchButtonCommand
+{
+    public PrefNames pref;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        button.defaultState = PlayerPrefs.GetInt(pref.ToString(), button.defaultState ? 1 : 0) == 1;
+        button.OnInit();
+    }
+
+    private void Start()
+    {
+        SetValue(button.State);
+    }
+
+    protected override void HandleButtonStateChange(bool obj, SwitchButton button)
+    {
+        base.HandleButtonStateChange(obj, button);
+        PlayerPrefs.SetInt(pref.ToString(), obj ? 1 : 0);
+        SetValue(obj);
+    }
+
+    protected virtual void SetValue(bool val)
+    {
+    }
+}
