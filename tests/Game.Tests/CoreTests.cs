@@ -71,14 +71,4 @@ public class CoreTests
         FlagsHelper.Unset(ref flags, 2);
         Assert.Equal(5, flags);
     }
-
-    [Fact]
-    public void FastHashIsPlainMd5UntilThePluginManagerIsReady()
-    {
-        EngineHost.Reset();
-        Assert.Equal("5d41402abc4b2a76b9719d911017c592", FastHash.Md5Sum("hello"));
-        if (!PluginManager.IsPluginManagerReady) {
-            Assert.Equal(FastHash.Md5Sum("hello"), FastHash.GenerateFastUniqueHash("hello"));
-        }
-    }
 }

@@ -63,7 +63,7 @@ public class PlatformTests
     {
         EngineHost.Reset();
         Assert.False(PluginManager.IsPluginManagerReady);
-        Assert.Equal(FastHash.Md5Sum("score"), FastHash.GenerateFastUniqueHash("score"));
+        Assert.Equal("5d41402abc4b2a76b9719d911017c592", FastHash.GenerateFastUniqueHash("hello"));
 
         TestHost.Boot();
         Assert.True(PluginManager.IsPluginManagerReady);
