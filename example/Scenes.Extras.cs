@@ -54,5 +54,9 @@ public static partial class Commands
         if (go.GetComponent<Camera>() != null || go.GetComponent<FlyThrough>() != null) {
             line += " at " + go.transform.position + " facing " + go.transform.eulerAngles;
         }
+        SwitchButton toggle = go.GetComponent<SwitchButton>();
+        if (toggle != null) {
+            line += toggle.State ? " [on]" : " [off]";
+        }
     }
 }

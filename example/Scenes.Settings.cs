@@ -31,7 +31,7 @@ public static partial class Scenes
 
         AudioSwitch(menu, "Sound", PrefNames.Sound, 1f, 2);
         AudioSwitch(menu, "Music", PrefNames.Music, 0.8f, 1);
-        MenusButton<SwitchButton>(menu, "Gearshift", -6, 0).AddComponent<GearshiftButtonCommand>();
+        MenusButton<SwitchButton>(menu, "Gearshift", -6, 0).AddComponent<GearshiftButtonCommand>().pref = PrefNamesInt.ManualGearBox;
         MenusButton<SwitchButton>(menu, "HandRight", -6, -1).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Right;
         MenusButton<SwitchButton>(menu, "HandLeft", -3, -1).AddComponent<SetSteeringLayoutHandCommand>().handValue = SteeringHand.Left;
         for (int i = 0; i < 3; i++) {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PrefSwitchButtonCommand : SwitchButtonCommand
 {
-    public PrefNames pref;
+    public PrefNamesInt pref;
 
     protected override void Awake()
     {
