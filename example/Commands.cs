@@ -21,8 +21,9 @@ public static partial class Commands
         case "popup": Popup(arg); break;
         case "type": Type(arg); break;
         case "axis":
-            string[] parts = arg.Split(' ');
-            Axis(parts[0], float.Parse(parts[1], CultureInfo.InvariantCulture));
+            // The name may hold a space ("Mouse X"); the value is the last word.
+            int last = arg.LastIndexOf(' ');
+            Axis(arg.Substring(0, last), float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture));
             break;
         case "background": EngineHost.ApplicationPause(true); EngineHost.Frame(); break;
         case "foreground": EngineHost.ApplicationPause(false); EngineHost.Frame(); break;

@@ -37,8 +37,8 @@ public class EngineSceneTests
     {
         StartLevel();
         Transform fly = GameObject.Find("FlyCamera").transform;
-        Commands.Axis("Mouse X", 1f);
-        Commands.Axis("Mouse X", 0f);
+        Commands.Execute("axis Mouse X 1");
+        Commands.Execute("axis Mouse X 0");
         Assert.Equal(15f, fly.eulerAngles.y, 2);
         Commands.Axis("Mouse Y", 10f);
         Commands.Axis("Mouse Y", 0f);
