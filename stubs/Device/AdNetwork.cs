@@ -7,12 +7,10 @@ namespace Device
     public static class AdNetwork
     {
         public static bool BannerVisible { get; private set; }
-        public static int MoreGamesShown { get; private set; }
 
         // The page is full screen; the stand-in has no player to browse it, so it closes at once.
         public static void ShowMoreGames()
         {
-            MoreGamesShown++;
             Console.WriteLine("AdNetwork: more games shown");
             Console.WriteLine("AdNetwork: more games closed");
         }

@@ -82,9 +82,7 @@ namespace UnityEngine
             touch.fingerId = fingerId;
             touch.position = position;
             touch.phase = phase;
-            touch.tapCount = 1;
             if (i >= 0) {
-                touch.deltaPosition = position - touches[i].position;
                 touches[i] = touch;
             } else {
                 touches.Add(touch);
@@ -106,7 +104,7 @@ namespace UnityEngine
             }
             keyboard.text = text;
             Frame();
-            keyboard.Close(true);
+            keyboard.Close();
         }
 
         public static void SetSystemInfo(int processorCount, int memoryMB, string deviceModel)
@@ -200,7 +198,6 @@ namespace UnityEngine
                     touches.RemoveAt(i);
                 } else {
                     t.phase = TouchPhase.Stationary;
-                    t.deltaPosition = Vector2.zero;
                     touches[i] = t;
                 }
             }
@@ -243,7 +240,6 @@ namespace UnityEngine
                 }
                 coroutines.RemoveAll(c => !c.owner);
                 loadedLevel = name;
-                Time.LevelLoaded();
             }
             Build(build);
         }

@@ -106,11 +106,6 @@ namespace UnityEngine
             get { return isDone ? failure : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return isDone ? body : new byte[0]; }
-        }
-
         public string text
         {
             get { return isDone ? Encoding.UTF8.GetString(body) : ""; }
@@ -146,14 +141,8 @@ namespace UnityEngine
             Console.WriteLine("[keyboard] open (" + keyboardType + "): " + textPlaceholder);
         }
 
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
-        {
-            return new TouchScreenKeyboard(text, keyboardType, autocorrection, multiline, secure, alert, textPlaceholder);
-        }
-
         public string text { get; set; }
         public bool done { get; private set; }
-        public bool wasCanceled { get; private set; }
 
         public bool active
         {
@@ -161,17 +150,16 @@ namespace UnityEngine
             set
             {
                 if (!value && activeValue) {
-                    Close(false);
+                    Close();
                 }
                 activeValue = value;
             }
         }
 
-        internal void Close(bool typed)
+        internal void Close()
         {
             activeValue = false;
             done = true;
-            wasCanceled = !typed;
         }
     }
 }

@@ -14,10 +14,8 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
-        private static float levelLoadTime;
 
         internal static void Advance(float frame)
         {
@@ -27,14 +25,9 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void LevelLoaded()
-        {
-            levelLoadTime = time;
-        }
-
         internal static void Reset()
         {
-            time = deltaTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -45,11 +38,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void Log(object message, Object context)
-        {
-            Log(message);
         }
 
         public static void LogWarning(object message)
@@ -66,11 +54,6 @@ namespace UnityEngine
         {
             Console.WriteLine("Error: " + message);
         }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
     }
 
     public enum NetworkReachability
@@ -80,28 +63,11 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-    }
-
     public static class Application
     {
         public static bool isPlaying { get { return true; } }
 
         public static string loadedLevelName { get { return EngineHost.loadedLevel; } }
-
-        /// <summary>The phone's writable folder.</summary>
-        public static string persistentDataPath
-        {
-            get
-            {
-                string path = Path.Combine(Path.GetTempPath(), "game-data");
-                Directory.CreateDirectory(path);
-                return path;
-            }
-        }
 
         public static NetworkReachability internetReachability
         {
@@ -113,10 +79,9 @@ namespace UnityEngine
             EngineHost.LoadLevel(name, false);
         }
 
-        public static AsyncOperation LoadLevelAsync(string name)
+        public static void LoadLevelAsync(string name)
         {
             EngineHost.LoadLevel(name, false);
-            return new AsyncOperation();
         }
 
         public static void LoadLevelAdditive(string name)
@@ -179,11 +144,6 @@ namespace UnityEngine
         {
             Values[key] = value;
             Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -328,15 +288,12 @@ namespace UnityEngine
     {
         public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
     {
         public static int touchCount { get { return EngineHost.touches.Count; } }
-        public static Touch[] touches { get { return EngineHost.touches.ToArray(); } }
 
         public static Touch GetTouch(int index)
         {
@@ -437,19 +394,17 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
     }
 
     public class Animation : Behaviour
     {
     }
 
-    /// <summary>Orthographic or perspective, looking along its transform's forward.</summary>
+    /// <summary>An orthographic camera looking along its transform's forward.</summary>
     public class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -472,14 +427,9 @@ namespace UnityEngine
             }
         }
 
-        private float HalfHeight(float depth)
-        {
-            return orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
-        }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float half = HalfHeight(position.z);
+            float half = orthographicSize;
             float sx = (position.x / Screen.width - 0.5f) * 2f * half * aspect;
             float sy = (position.y / Screen.height - 0.5f) * 2f * half;
             return transform.position + transform.right * sx + transform.up * sy + transform.forward * position.z;
@@ -489,7 +439,7 @@ namespace UnityEngine
         {
             Vector3 d = position - transform.position;
             float depth = Vector3.Dot(d, transform.forward);
-            float half = HalfHeight(depth);
+            float half = orthographicSize;
             float sx = Vector3.Dot(d, transform.right) / (2f * half * aspect);
             float sy = Vector3.Dot(d, transform.up) / (2f * half);
             return new Vector3((sx + 0.5f) * Screen.width, (sy + 0.5f) * Screen.height, depth);
@@ -497,11 +447,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            if (orthographic) {
-                return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
-            }
-            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
-            return new Ray(transform.position, far - transform.position);
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
         }
     }
 
@@ -535,12 +481,6 @@ namespace UnityEngine
         {
             get { return materialValue ?? (materialValue = new Material()); }
             set { materialValue = value; }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
         }
 
         /// <summary>The world box of the object's mesh.</summary>
