@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The GUI camera with the touch observer, the menu manager, the dimmer, and the menus with their
-/// menu commands. A closed menu is an inactive object.
+/// menu commands. MenuManager closes the menus not open at start once the scene is awake.
 /// </summary>
 public static partial class Scenes
 {
@@ -84,12 +84,10 @@ public static partial class Scenes
         MenusButton<Button>(MenusMenu(root, "Help", "HELP", false), "Close", 0, -3).AddComponent<CloseMenuCommand>().menuName = "Help";
         MenusMenu(root, "EndGameMenu", null, false);
         MenusMenu(root, "TutorialEnd", null, false);
-        MenusMenu(root, "GameMode", "GAME MODE", false);
-        MenusMenu(root, "FaceCamWarning", "LOOK AT THE ROAD", false);
         MenusMenu(root, "Loading", "LOADING", false);
     }
 
-    /// <summary>A menu named as the code opens it, with its title if given; closed ones are inactive.</summary>
+    /// <summary>A menu named as the code opens it, with its title if given; one not open at start is closed by MenuManager.</summary>
     public static GameObject MenusMenu(GameObject root, string name, string title, bool open)
     {
         GameObject menu = Child(root, name, typeof(Menu));
