@@ -161,9 +161,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            if (pendingScene != null) {
-                LoadPending();
-            }
             Time.Advance(FrameTime);
             inFrame = true;
             try {
