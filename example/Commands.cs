@@ -23,18 +23,38 @@ public static partial class Commands
         case "axis":
             // The name may hold a space ("Mouse X"); the value is the last word.
             int last = arg.LastIndexOf(' ');
-            Axis(arg.Substring(0, last), float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture));
+            float axis;
+            if (last < 0 || !Number(arg.Substring(last + 1), out axis)) {
+                Console.WriteLine("? axis NAME VALUE");
+                break;
+            }
+            Axis(arg.Substring(0, last), axis);
             break;
         case "background": EngineHost.ApplicationPause(true); EngineHost.Frame(); break;
         case "foreground": EngineHost.ApplicationPause(false); EngineHost.Frame(); break;
-        case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+        case "wait":
+            float seconds;
+            if (!Number(arg, out seconds)) {
+                Console.WriteLine("? wait SECONDS");
+                break;
+            }
+            Wait(seconds);
+            break;
         case "finish": Finish(arg); break;
+        case "drift": Drift(arg); break;
+        case "hit": Hit(); break;
+        case "control": Control(arg); break;
         case "show": Show(); break;
         default:
             Console.WriteLine("? unknown command: " + verb);
             return false;
         }
         return true;
+    }
+
+    public static bool Number(string text, out float value)
+    {
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
     /// <summary>A finger down on the object's collider, then up, a few frames later.</summary>

@@ -65,7 +65,7 @@ public static partial class Scenes
 
         GameObject tutorialEnd = root.transform.Find("TutorialEnd").gameObject;
         MenusLabel(tutorialEnd, "Title", "TUTORIAL COMPLETE", 0, 3.5f);
-        MenusButton<Button>(tutorialEnd, "Continue", 0, -3).AddComponent<LoadLevelCommand>().levelName = "menu";
+        MenusButton<Button>(tutorialEnd, "Continue", 0, -4).AddComponent<LoadLevelCommand>().levelName = "menu";
     }
 
     static exSpriteFont EndLabel(GameObject parent, string name, float x, float y)

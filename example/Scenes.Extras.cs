@@ -1,8 +1,9 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// The menu scene's dimmed background and the game scene's cameras.
+/// The menu scene's dimmed background and the game scene's cameras; what show adds of cameras, the car controller and switches.
 /// </summary>
 public static partial class Scenes
 {
@@ -53,6 +54,10 @@ public static partial class Commands
     {
         if (go.GetComponent<Camera>() != null || go.GetComponent<FlyThrough>() != null) {
             line += " at " + go.transform.position + " facing " + go.transform.eulerAngles;
+        }
+        CubeCarController car = go.GetComponent<CubeCarController>();
+        if (car != null) {
+            line += string.Format(CultureInfo.InvariantCulture, " throttle {0} brakes {1} steer {2}", car.throttle, car.breaks, car.steer);
         }
         SwitchButton toggle = go.GetComponent<SwitchButton>();
         if (toggle != null) {

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Choosing a mode, difficulty, vehicle and level in the menu scene (and the tutorial in
-/// "menuTutorial"), and the level's managers, vehicle, target time and retry in the game scene.
+/// "menuTutorial"), and the level's managers, vehicle with its driving input, target time and retry
+/// in the game scene.
 /// </summary>
 public static partial class Scenes
 {
@@ -58,7 +59,12 @@ public static partial class Scenes
     static partial void GameSceneLevel(GameObject root)
     {
         Child(root, "GameManager", typeof(GameManager), typeof(PointsManager), typeof(StatisticsManager), typeof(HelpWatcher));
-        Child(root, "Vehicle");
+        Child(root, "Vehicle", typeof(CubeCarController));
+        // The on-screen pedals and wheel that the player's fingers move.
+        PlayerInput input = Child(root, "PlayerInput", typeof(PlayerInput)).GetComponent<PlayerInput>();
+        input.throttleControll = Child(input.gameObject, "Throttle", typeof(AnalogInputHelper)).GetComponent<AnalogInputHelper>();
+        input.brakesControll = Child(input.gameObject, "Brakes", typeof(AnalogInputHelper)).GetComponent<AnalogInputHelper>();
+        input.steerControll = Child(input.gameObject, "Steer", typeof(AnalogInputHelper)).GetComponent<AnalogInputHelper>();
 
         GameObject hud = Child(root, "LevelHud");
         MenusLabel(hud, "TargetTime", "", 0, 4.5f).AddComponent<TargetTime>();

@@ -72,7 +72,6 @@ public static partial class Scenes
         bounce.asPopup = true;
 
         MenusButton<Button>(MenusMenu(root, "VIPThanks", "THANK YOU", false), "Close", 0, -2).AddComponent<CloseMenuCommand>().menuName = "VIPThanks";
-        MenusButton<Button>(MenusMenu(root, "StarUnlockCongratulations", "UNLOCKED", false), "Close", 0, -2).AddComponent<CloseMenuCommand>().menuName = "StarUnlockCongratulations";
         MenusMenu(root, "VIP", "VIP CLUB", false);
         MenusMenu(root, "Loading", "LOADING", false);
     }

@@ -46,6 +46,7 @@ public static partial class Scenes
         GameSceneLevel(root);
         GameSceneMenus(root);
         GameSceneEnd(root);
+        GameSceneStore(root);
         GameSceneVideo(root);
         GameSceneExtras(root);
     }
@@ -71,6 +72,7 @@ public static partial class Scenes
     static partial void GameSceneLevel(GameObject root);
     static partial void GameSceneMenus(GameObject root);
     static partial void GameSceneEnd(GameObject root);
+    static partial void GameSceneStore(GameObject root);
     static partial void GameSceneVideo(GameObject root);
     static partial void GameSceneExtras(GameObject root);
 }

@@ -69,7 +69,22 @@ public class GameManager : MonoBehaviour
 
 	private void Start()
 	{
+		MenuManager.Instance.MenuOpen += HandleMenuOpen;
+		MenuManager.Instance.MenuClose += HandleMenuClose;
 		StartCoroutine(LoadLevel());
+	}
+
+	/// <summary>
+	/// The level stands still while the pause menu is open.
+	/// </summary>
+	private void HandleMenuOpen(Menu menu)
+	{
+		if (menu.name == "PauseMenu") PauseLevel(true);
+	}
+
+	private void HandleMenuClose(Menu menu)
+	{
+		if (menu.name == "PauseMenu") PauseLevel(false);
 	}
 
 	/// <summary>
@@ -95,6 +110,11 @@ public class GameManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		if (MenuManager.Instance != null)
+		{
+			MenuManager.Instance.MenuOpen -= HandleMenuOpen;
+			MenuManager.Instance.MenuClose -= HandleMenuClose;
+		}
 		// Leaving a paused level goes on at normal speed.
 		PauseLevel(false);
 	}

@@ -108,6 +108,10 @@ public class MenuManager : MonoBehaviour
             currentMenus.Add(menu);
         }
         if (menu.shown == open) {
+            // Opened again while open: no new transition, but it is heard as opened.
+            if (open && MenuOpen != null) {
+                MenuOpen(menu);
+            }
             return;
         }
         menu.shown = open;

@@ -130,7 +130,13 @@ public partial class PlatformPluginManager : MonoBehaviour
     public void RestoreInapps()
     {
         StartCoroutine(AppStoreAnswer(delegate {
-            foreach (string key in AppStore.Restore())
+            List<string> restored = AppStore.Restore();
+            if (restored == null)
+            {
+                PluginManager.OnRestoreInappsFail();
+                return;
+            }
+            foreach (string key in restored)
             {
                 PluginManager.OnPurchaseSucesfull(key);
             }

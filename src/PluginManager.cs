@@ -110,5 +110,6 @@ public static partial class PluginManager
     public static void OnPurchaseSucesfull(string key) { if (PurchaseSucesfullEvent != null) PurchaseSucesfullEvent(key); }
     public static void OnPurchaseFail(string key) { if (PurchaseFailEvent != null) PurchaseFailEvent(key); }
     public static void OnRestoreInappsSuccessfull() { if (RestoreInappsSuccessfullEvent != null) RestoreInappsSuccessfullEvent(); }
+    public static void OnRestoreInappsFail() { if (RestoreInappsFailEvent != null) RestoreInappsFailEvent(); }
     #endregion
 }

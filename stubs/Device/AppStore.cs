@@ -1,8 +1,9 @@
 // Stands in for the phone's App Store (StoreKit): the products on sale, the payment sheet and the
 // purchases kept with the player's account. Nothing is paid: a buy fails and a restore finds
-// nothing, unless a test's own call marks an item paid.
+// nothing, unless a test's own call marks an item paid. A restore fails while the phone is offline.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Device
 {
@@ -24,8 +25,14 @@ namespace Device
             return bought;
         }
 
+        /// <summary>The purchases found, or null when the store cannot be reached.</summary>
         public static List<string> Restore()
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Console.WriteLine("AppStore: restore failed: cannot connect");
+                return null;
+            }
             List<string> restored = new List<string>();
             foreach (string id in paid)
             {

@@ -107,11 +107,10 @@ namespace UnityEngine
             keyboard.Close();
         }
 
-        public static void SetSystemInfo(int processorCount, int memoryMB, string deviceModel)
+        public static void SetSystemInfo(int processorCount, int memoryMB)
         {
             SystemInfo.processorCountValue = processorCount;
             SystemInfo.memoryValue = memoryMB;
-            SystemInfo.modelValue = deviceModel;
         }
 
         /// <summary>The phone leaves (true) or comes back to (false) the game.</summary>

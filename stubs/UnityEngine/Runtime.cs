@@ -242,12 +242,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The phone as settings describe it: UNITY_PROCESSOR_COUNT, UNITY_MEMORY_MB, UNITY_DEVICE_MODEL.</summary>
+    /// <summary>The phone as settings describe it: UNITY_PROCESSOR_COUNT, UNITY_MEMORY_MB.</summary>
     public static class SystemInfo
     {
         internal static int processorCountValue = Setting("UNITY_PROCESSOR_COUNT", 2);
         internal static int memoryValue = Setting("UNITY_MEMORY_MB", 1024);
-        internal static string modelValue = Environment.GetEnvironmentVariable("UNITY_DEVICE_MODEL") ?? "iPhone5,2";
 
         private static int Setting(string name, int defaultValue)
         {
@@ -257,13 +256,12 @@ namespace UnityEngine
 
         public static int processorCount { get { return processorCountValue; } }
         public static int systemMemorySize { get { return memoryValue; } }
-        public static string deviceModel { get { return modelValue; } }
 
         public static string deviceUniqueIdentifier
         {
             get
             {
-                byte[] hash = System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + modelValue));
+                byte[] hash = System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName));
                 return Convert.ToHexString(hash).ToLowerInvariant();
             }
         }

@@ -13,7 +13,7 @@ using System.Web;
 
 public partial class GameServer
 {
-    /// <summary>Whether checkVip.php invites the player (GAME_SERVER_VIP=1 by default).</summary>
+    /// <summary>Whether checkVip.php invites the player; the start sets it with GAME_SERVER_VIP=1, and no setting means no invitation.</summary>
     public bool VipInvites;
 
     /// <summary>The addresses the VIP club has sent, in order.</summary>

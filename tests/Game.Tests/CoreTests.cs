@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,18 @@ public class CoreTests
     }
 
     [Fact]
+    public void StartAnswersMistypedAndOutOfLevelCommandsAndGoesOn()
+    {
+        TestHost.Boot();
+        string answers = TestHost.Capture(() => {
+            foreach (string line in new[] { "axis Vertical", "wait x", "drift 100", "hit", "control Throttle 1" }) {
+                Commands.Execute(line);
+            }
+        });
+        Assert.Equal(5, answers.Split('\n').Count(line => line.StartsWith("? ")));
+    }
+
+    [Fact]
     public void GameSceneIsTheSceneryOneOnlyOnPhonesAboveMedium()
     {
         TestHost.Boot();
@@ -27,9 +40,9 @@ public class CoreTests
         Assert.Equal("game_" + scenery, Application.loadedLevelName);
         Assert.True(UnitySceneManager.PreviousSceneEquals("menu"));
 
-        EngineHost.SetSystemInfo(2, 512, "slow");
+        EngineHost.SetSystemInfo(2, 512);
         Assert.Equal(Performance.DevicePerformanceClass.Medium_Fast, Performance.DevicePerformance.Instance.PerformanceClass);
-        EngineHost.SetSystemInfo(1, 512, "slow");
+        EngineHost.SetSystemInfo(1, 512);
         UnitySceneManager.LoadUnityScene(UnitySceneManager.GameSceneName);
         Assert.Equal("game", Application.loadedLevelName);
         Assert.True(UnitySceneManager.CurrentSceneEquals("game"));

@@ -1,3 +1,4 @@
+using IAP;
 using Settings;
 using UnityEngine;
 using Xunit;
@@ -171,6 +172,30 @@ public class LevelTests
     }
 
     [Fact]
+    public void PauseMenuHoldsTheLevelStillWhileOpen()
+    {
+        BootPastTutorial();
+        Play(GameMode.SimpleParking, "level1");
+        Commands.Tap("GameMenu/Pause");
+        Commands.Wait(3);
+        Assert.Equal(0f, Time.timeScale);
+        Commands.Tap("PauseMenu/Resume");
+        Commands.Wait(1);
+        Assert.InRange(GameManager.Instance.ElapsedTime, 1f, 1.5f);
+    }
+
+    [Fact]
+    public void StarsWonInALevelOpenTheCongratulationsThere()
+    {
+        BootPastTutorial();
+        StoreManager.Instance.SetCurencyStarCount(13);
+        Play(GameMode.SimpleParking, "level1");
+        Run(5, "Success");
+        Commands.Wait(0.5f);
+        Assert.NotNull(GameObject.Find("GameScene/StarUnlockCongratulations"));
+    }
+
+    [Fact]
     public void RetryAfterACrashRestartsTheLevel()
     {
         BootPastTutorial();
@@ -256,13 +281,15 @@ public class LevelTests
     {
         BootPastTutorial();
         Play(GameMode.RoofDriftTraining, "level1");
-        PointsManager.Instance.AddPoints(1234.4f);
+        Commands.Drift("1234.4");
         IScore score = Run(10, "Success");
         Assert.Equal(1234, score.finalScore);
         Assert.Equal(3, score.StarCount);
+        Commands.Wait(3);
+        Assert.Equal("1234", Text("EndGameMenu/ElementsSuccess/TimeScore"));
 
         Play(GameMode.RoofDriftTraining, "level1");
-        StatisticsManager.Instance.VehicleStatsMeter.RegisterCollision();
+        Commands.Hit();
         Assert.Equal(2, Run(10, "Success").StarCount);
 
         Play(GameMode.RoofDriftTraining, "level1");

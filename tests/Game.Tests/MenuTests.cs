@@ -101,6 +101,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void MenuBackStillReturnsAfterItReopenedAMenuThatWasOpen()
+    {
+        TestHost.Boot();
+        Commands.Tap("TopBar/HelpToggle");
+        Commands.Wait(0.3f);
+        Commands.Tap("TopBar/HelpToggle");
+        Commands.Wait(0.3f);
+        Commands.Tap("TopBar/Back");
+        Commands.Wait(0.3f);
+        Commands.Tap("MainMenu/About");
+        Commands.Wait(0.3f);
+        Commands.Tap("TopBar/Back");
+        Commands.Wait(0.3f);
+        Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
+        Assert.False(M("About").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void ToggleCommandsOpenAndCloseTheirMenuAndFollowItsOpeningElsewhere()
     {
         TestHost.Boot();

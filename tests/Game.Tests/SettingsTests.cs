@@ -104,17 +104,11 @@ public class SettingsTests
     public void OnScreenControlsDriveThePlayerInput()
     {
         TestHost.Boot();
-        AnalogInputHelper pedal = null, wheel = null;
-        CubeCarController car = null;
-        EngineHost.Build(() => {
-            PlayerInput input = new GameObject("Input").AddComponent<PlayerInput>();
-            input.throttleControll = pedal = new GameObject("Pedal").AddComponent<AnalogInputHelper>();
-            input.steerControll = wheel = new GameObject("Wheel").AddComponent<AnalogInputHelper>();
-            car = new GameObject("Car").AddComponent<CubeCarController>();
-        });
-        pedal.SetValue(0.7f);
-        wheel.SetValue(-0.5f);
-        EngineHost.Frame();
+        UnitySceneManager.LoadUnityScene(UnitySceneManager.GameSceneName);
+        Commands.Control("Throttle 0.7");
+        Commands.Control("Steer -0.5");
+        Commands.Wait(0.1f);
+        CubeCarController car = GameObject.Find("Vehicle").GetComponent<CubeCarController>();
         Assert.Equal(new[] { 0.7f, 0f, -0.5f }, new[] { car.throttle, car.breaks, car.steer });
     }
 }

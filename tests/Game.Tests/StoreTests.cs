@@ -41,6 +41,26 @@ public class StoreTests
     }
 
     [Fact]
+    public void RestoreOfflineFailsInItsPopupAndTouchesWaitForIt()
+    {
+        TestHost.Boot();
+        Commands.Tap("MainMenu/Store");
+        Commands.Wait(0.5f);
+        EngineHost.InternetReachable = false;
+        string restore = TestHost.Capture(() => Commands.Tap("Store/Restore"));
+        Assert.Contains("Popup: Restore failed", restore);
+        Assert.Contains("ActivityView: hidden", restore);
+        Commands.Tap("Store/Close");
+        Assert.True(GameObject.Find("Store") != null);
+
+        Commands.Popup("OK");
+        Commands.Wait(0.5f);
+        Commands.Tap("Store/Close");
+        Commands.Wait(0.5f);
+        Assert.Null(GameObject.Find("Store"));
+    }
+
+    [Fact]
     public void PurchaseOfUnownedItemEndsUnpaidInTheFailPopup()
     {
         TestHost.Boot();

@@ -38,7 +38,7 @@ public static class TestHost
         if (Environment.GetEnvironmentVariable("UNITY_HOST_MAP") == null) {
             Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "www.gamestudio.example=127.0.0.1:9");
         }
-        EngineHost.SetSystemInfo(2, 1024, "iPhone5,2");
+        EngineHost.SetSystemInfo(2, 1024);
         EngineHost.InternetReachable = true;
         EngineHost.Exceptions.Clear();
         Device.AppStore.ClearForTest();

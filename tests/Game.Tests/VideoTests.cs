@@ -49,7 +49,7 @@ public class VideoTests
         Assert.False(PluginManager.IsDuringRecordingVideo());
 
         GameSettings.Instance.levelSettings.GameMode = GameMode.SimpleParking;
-        EngineHost.SetSystemInfo(1, 512, "slow");
+        EngineHost.SetSystemInfo(1, 512);
         StartLevel();
         Assert.False(PluginManager.IsDuringRecordingVideo());
     }
