@@ -263,6 +263,12 @@ public class AmazonGameCircleProvider : MonoBehaviour
             if (AGSClient.IsServiceReady())
             {
                 AGSAchievementsClient.UpdateAchievementProgress(parameter, percent, 0);
+                // Progress of 100 or more that was sent marks the id complete, so later calls for
+                // the same id return early.
+                if (percent >= 100f)
+                {
+                    this.completeAchievements.Add(achevemenetId);
+                }
             }
             else
             {
@@ -271,12 +277,6 @@ public class AmazonGameCircleProvider : MonoBehaviour
                     Logger.Log("GameCircle not ready yet");
                 }
                 AGSClient.Init(true, true, false);
-            }
-            // Progress of 100 or more marks the id complete, so later calls for the same id return
-            // early.
-            if (percent >= 100f)
-            {
-                this.completeAchievements.Add(achevemenetId);
             }
         }
     }

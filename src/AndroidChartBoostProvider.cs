@@ -185,7 +185,7 @@ public class AndroidChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationA
 		else
 		{
 			if(!haveCachedLocations.ContainsKey(location))
-				haveCachedLocations.Add(location, false);
+				haveCachedLocations.Add(location, true);
 			else
 				haveCachedLocations[location] = true;
 		}
@@ -391,6 +391,7 @@ public class AndroidChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationA
 					if(Logger.DEBUG) Logger.Log("HAS CACHED INTERESTITIAL");
 					ChartboostAndroid.showInterstitial(location);
 					haveCachedLocations[location] = false;
+					isAdShow = true;
 				}
 				else 
 				{
@@ -398,7 +399,6 @@ public class AndroidChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationA
 					StartCoroutine(WaitBeforeFail());
 				}
 				ChartboostAndroid.cacheInterstitial(location);
-				isAdShow = true;
 			}
 			else
 				ChartboostAndroid.cacheInterstitial(location);

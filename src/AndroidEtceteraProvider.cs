@@ -130,7 +130,7 @@ public class AndroidEtceteraProvider : MonoBehaviour
             // The counter is stored before showing, so the popup counts as shown even if it is
             // dismissed.
             PlayerPrefs.SetInt("updatePopupCounter", 1);
-            EtceteraAndroid.showAlertPrompt("What's new in " + actualVersion, string.Empty, string.Empty, updateDescription, "Wait", "Update Now");
+            EtceteraAndroid.showAlert("What's new in " + actualVersion, updateDescription, "Wait", "Update Now");
         }
     }
 

@@ -416,13 +416,13 @@ public class AndroidEveryplayProvider : MonoBehaviour, IAdsProvider, IVideoAds {
 
     /// <summary>
     /// Must run before EndOfImpact for a reward to count; clearing the flag here stops EndOfImpact
-    /// from also reporting a cancel. The skipped value is only logged.
+    /// from also reporting a cancel. A skipped video earns nothing and EndOfImpact reports a cancel.
     /// </summary>
     private void OnVideoCompleted(string rewardItemKey, bool skipped) {
         if (Logger.DEBUG) {
             Logger.Log("OnVideoCompleted params=" + rewardItemKey + "," + skipped);
         }
-        if (isVideoDisplayed) {
+        if (isVideoDisplayed && !skipped) {
             isVideoDisplayed = false;
             int point = 1;
             // A missing or non-numeric EVERYPLAY_REWARD gives 1 point; e.g. "5" gives 5, "abc"

@@ -222,10 +222,9 @@ public class AndroidGameCenterProvider : MonoBehaviour {
         };
 
         GPGManager.loadScoresSucceededEvent += RecivedWorldRank;
-        // A failed score load raises the best-rank failure, not the world-rank one, so
-        // GetWorldRank callers get no fail event on this path.
+        // Scores are loaded only by GetWorldRank, so a failed load is a world-rank failure.
         GPGManager.loadScoresFailedEvent += (string error, string errorNext) => {
-            OnGetBestRankFail();
+            OnGetWorldRankFail();
         };
         #endregion
         

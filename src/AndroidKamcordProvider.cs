@@ -239,11 +239,11 @@ public class AndroidKamcordProvider : MonoBehaviour {
     }
 
     /// <summary>
-    /// Here true selects High quality and false selects Normal.
+    /// Here true (a low-memory device) selects Normal quality and false selects High.
     /// </summary>
     public void SetLowMemoryDeviceForVideoRecording(bool state) {
 
-        if(!state) {
+        if(state) {
             Kamcord.SetVideoQuality(Kamcord.VideoQuality.Normal);
         }else {
             Kamcord.SetVideoQuality(Kamcord.VideoQuality.High);

@@ -25,8 +25,10 @@ public class AndroidLinkPopupProvider : MonoBehaviour, IAdsProvider {
         // Clicks are matched by button label, so changing the labels in buttons also changes which
         // clicks are recognised here.
         if(button == buttons[0]) {
+            isAdShow = false;
             OnEndOfAd();
         } else if (button == buttons[1]) {
+            isAdShow = false;
             Application.OpenURL(PluginManager.GetRemoteParameter("LINK_POPUP_URL"));
             OnEndOfAd();
         }
@@ -55,11 +57,16 @@ public class AndroidLinkPopupProvider : MonoBehaviour, IAdsProvider {
             PluginManager.PluginManagerIsReadyEvent += this.CheckPopupContent;
         }
         
-        // Each call to Initialize adds another handler, so initialising twice makes one click act
-        // twice.
+        // The event is static, so the handler is taken off before it is added, and again when this
+        // provider is destroyed.
+        PluginManager.PopupButtonClickEvent -= this.ClickButton;
         PluginManager.PopupButtonClickEvent += this.ClickButton;
         
         if(Logger.DEBUG)Logger.Log("Finish LinkPopup Initialization");
+    }
+
+    void OnDestroy() {
+        PluginManager.PopupButtonClickEvent -= this.ClickButton;
     }
 
     public void Initialize(string[] ids) {Initialize(null,ids);}
@@ -80,7 +87,7 @@ public class AndroidLinkPopupProvider : MonoBehaviour, IAdsProvider {
         if(type == AdType.small) {
             // Only the small type shows the popup; any other AdType returns false.
             PluginManager.ShowPopup(PluginManager.GetRemoteParameter("LINK_POPUP_TITLE"), PluginManager.GetRemoteParameter("LINK_POPUP_TEXT"), buttons);
-            // isAdShow is set to true here and is never reset by this class.
+            // isAdShow is set to true here and reset when either button is pressed.
             isAdShow = true;
 
             return true;

@@ -54,11 +54,12 @@ public class AndroidMoPubProvider : MonoBehaviour, IAdsProvider {
 		// raises BannerIsNotShown, an interstitial failure raises AdFail.
 		MoPubAndroidManager.onAdFailedEvent += delegate {
 
-			OnBannerNotShown();
+			ShowBannerFail(string.Empty);
 		};
 		
 		MoPubAndroidManager.onInterstitialFailedEvent += delegate {
 
+			isAdShow = false;
 			OnAdFail();
 		};
 		
@@ -83,8 +84,8 @@ public class AndroidMoPubProvider : MonoBehaviour, IAdsProvider {
 	public AdType[] GetAdTypes(){return  new AdType[]{};}
 
 	public bool ShowAd(){
-		// isAdShow is set to true as soon as the request is made; it is cleared when the ad loads,
-		// and a failed load leaves it true.
+		// isAdShow is set to true as soon as the request is made; it is cleared when the ad loads
+		// or fails to load.
 		MoPubAndroid.requestInterstitalAd(_interstitialAdUnitId);
 		isAdShow = true;
 		return true;

@@ -96,7 +96,10 @@ public class BelsarioDimmer : MonoBehaviour
 	{
 		// The mesh is the shared one, so its colors outlive this component; reset them to
 		// transparent.
-		this.mesh.colors = this.colorsTransparent;
+		if (this.canUseDimmer)
+		{
+			this.mesh.colors = this.colorsTransparent;
+		}
 		MenuManager.Instance.MenuOpen -= this.HandleMenuOpen;
 		MenuManager.Instance.MenuClose -= this.HandleMenuClose;
 	}

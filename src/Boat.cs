@@ -48,11 +48,12 @@ public class Boat : Vehicle
 	{
 		get
 		{
-			return BoatController.autoReverse;
+			// Manual reverse is the inverse of the controller's auto-reverse flag, as in Car.
+			return !BoatController.autoReverse;
 		}
 		set
 		{
-			BoatController.autoReverse = value;
+			BoatController.autoReverse = !value;
 		}
 	}
 

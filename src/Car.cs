@@ -6,7 +6,10 @@ public class Car : Vehicle
 	public override bool CanDrive {
 
 		set {
-			CarController.canDrive = value;
+			// The touch controller is optional, as in SteeringSensitivity.
+			if (CarController) {
+				CarController.canDrive = value;
+			}
 
 
 			// Both the touch controller and the stored flag are set, but the getter reads only the

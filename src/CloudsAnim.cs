@@ -18,6 +18,7 @@ public class CloudsAnim : MonoBehaviour
         Debug.Log("MESH VERTICLES " + mesh.vertices.Length);
 
         StopAllCoroutines();
+        StartCoroutine(LerpColor(colorsTransparent, colorsDimm));
     }
 
     private IEnumerator LerpColor(Color[] colorsFrom, Color[] colorsTo)

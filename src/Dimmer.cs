@@ -105,6 +105,7 @@ public class Dimmer : MonoBehaviour {
 			this.dimmerCamera.enabled = true;
 		}
 		
+		this.StopAllCoroutines();
 		this.StartCoroutine (this.LerpAlpha (colorsTransparent, colorsDimm));
 	}
 	
@@ -117,6 +118,7 @@ public class Dimmer : MonoBehaviour {
 		if (blockTouches) DragObserver.Instance.BlockTouches = false;
 		
 		if (this.dimmerCamera != null) this.dimmerCamera.enabled = false;
+		this.StopAllCoroutines();
 		this.StartCoroutine (this.LerpAlpha (colorsDimm, colorsTransparent));
 	}
 	

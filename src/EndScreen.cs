@@ -396,7 +396,7 @@ public class EndScreen : MonoBehaviour
 		{
 			ScoreDatabase.Instance.GetAllData();
 		}
-		else if (GameSettings.Instance.levelSettings.GameMode < GameMode.RoofDriftFreestyle && GameManager.Instance.GameResult == GameResult.Success)
+		else if (scoreData != null && GameSettings.Instance.levelSettings.GameMode < GameMode.RoofDriftFreestyle && GameManager.Instance.GameResult == GameResult.Success)
 		{
 			BestScoresHelper.Check (scoreData.time, scoreData.scoreFinal);
 		}
@@ -404,7 +404,7 @@ public class EndScreen : MonoBehaviour
 		
 		if (BestScoresHelper.bestScoresList != null && GameSettings.Instance.levelSettings.GameMode < GameMode.RoofDriftFreestyle)
 		{
-			float worldBestTimeScore = BestScoresHelper.GetBestTime (scoreData.time);
+			float worldBestTimeScore = BestScoresHelper.GetBestTime (scoreData != null ? scoreData.time : 0);
 			if (worldBestTimeScore > 0)
 			{
 				this.worldBestTime.text = StringUtils.TimeFormater (worldBestTimeScore);
@@ -414,7 +414,7 @@ public class EndScreen : MonoBehaviour
 				this.worldBestTime.text = "N/A";
 			}
 
-			int worldBestDriftScore = BestScoresHelper.GetBestDriftScore (scoreData.scoreFinal);
+			int worldBestDriftScore = BestScoresHelper.GetBestDriftScore (scoreData != null ? scoreData.scoreFinal : 0);
 			if (worldBestDriftScore > 0)
 			{
 				this.worldBestDrift.text = StringUtils.IntFormater (worldBestDriftScore);
@@ -460,12 +460,14 @@ public class EndScreen : MonoBehaviour
 	
 	private IEnumerator AnimateSuccess ()
 	{
-		// Started by name and not awaited; the stars appear while the score counts up.
-		this.StartCoroutine ("AnimateStars");
+		// Started by name; the stars appear while the score counts up, and are awaited after it,
+		// so the finish sounds see every star played.
+		Coroutine stars = this.StartCoroutine ("AnimateStars");
 
 		int timeScore = GameManager.Instance.Score.finalScore;
 		
 		yield return this.StartCoroutine (this.AnimateText(0.0f, timeScore, this.timeScoreFont, StringUtils.IntFormater, this.textAnimationTime));
+		yield return stars;
 	}
 	
 	private IEnumerator AnimateFail ()

@@ -22,8 +22,8 @@ public class FlyThrough : MonoBehaviour {
 		transform.localRotation *= Quaternion.AngleAxis (rotationY, Vector3.left);
 		
 		// Get WASD input
-		transform.position += transform.forward * moveSpeed * Input.GetAxis ("Vertical");
-		transform.position += transform.right * moveSpeed * Input.GetAxis ("Horizontal");
+		transform.position += transform.forward * moveSpeed * Input.GetAxis ("Vertical") * Time.deltaTime;
+		transform.position += transform.right * moveSpeed * Input.GetAxis ("Horizontal") * Time.deltaTime;
 		
 	}
 }

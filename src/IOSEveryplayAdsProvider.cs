@@ -113,7 +113,7 @@ public class IOSEveryplayAdsProvider : MonoBehaviour, IAdsProvider, IVideoAds
 			Logger.Log("OnVideoCompleted params=" + rewardItemKey + "," + skipped);
 		}
 		
-		if (isVideoDisplayed)
+		if (isVideoDisplayed && !skipped)
 		{
 			// Clearing the flag here keeps a later EndOfImpact from also reporting a cancel for a
 			// completed video.

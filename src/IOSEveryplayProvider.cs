@@ -102,11 +102,15 @@ public class IOSEveryplayProvider : MonoBehaviour {
 
         everyplay.redirectURI = "https://m.everyplay.com/auth";
 		
-		// The handlers are attached before everyplay.Initialize(), so no thumbnail, start or stop
-		// callback raised during initialization is missed.
+		// The handlers are attached before everyplay.Initialize(), so no thumbnail, start, stop,
+		// upload or close callback raised during initialization is missed.
 		everyplay.ThumbnailReadyAtFilePath += OnThumbnailReadyAtFilePath;
 		everyplay.RecordingStopped += OnStopRecordingVideo;
 		everyplay.RecordingStarted += OnStartRecordingVideo;
+		everyplay.UploadDidStart += OnUploadVideoDidStart;
+		everyplay.UploadDidProgress += OnUploadVideoDidProgress;
+		everyplay.UploadDidComplete += OnUploadVideoDidComplete;
+		everyplay.WasClosed += OnVideoManagerWasClosed;
 
 		everyplay.Initialize();
 		if(Logger.DEBUG) Logger.Log("End Everplay Initialization");

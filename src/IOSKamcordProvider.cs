@@ -210,14 +210,15 @@ public class IOSKamcordProvider : MonoBehaviour {
 	 		Debug.Log("Thumbnail exists at " + filepath);
 	        if (System.IO.File.Exists(filepath))
 	        {
-	            SetThumbnailTextureToFilepath(filepath);
+	            StartCoroutine(SetThumbnailTextureToFilepath(filepath));
 	        }
 	    }
 	 
-		private Texture2D SetThumbnailTextureToFilepath( string filepath )
+		private System.Collections.IEnumerator SetThumbnailTextureToFilepath( string filepath )
 	    {
 	        WWW www = new WWW("file://" + filepath);
-			return(www.texture);
+			yield return www;
+			OnThumbnailLoadSuccess(www.texture);
 	    }
 
     public void SetVideoManagerMetadata(VideoManagerMetadata metadataKey, string metadataValue)
@@ -247,7 +248,7 @@ public class IOSKamcordProvider : MonoBehaviour {
 
     public void SetLowMemoryDeviceForVideoRecording(bool state)
     {
-		if(!state){
+		if(state){
 			Kamcord.SetVideoQuality(Kamcord.VideoQuality.Low);
 		}else{
 			Kamcord.SetVideoQuality(Kamcord.VideoQuality.Medium);

@@ -76,11 +76,17 @@ public class IOSLinkPopupProvider : MonoBehaviour, IAdsProvider {
 		if(Logger.DEBUG) Logger.Log("Start LinkPopup Initialization");
 		
 		if(parent != null) transform.parent = parent;
-		// PopupButtonClickEvent is static, so a second Initialize subscribes twice. The second
-		// call then finds isAdShow cleared and does nothing.
+		// PopupButtonClickEvent is static, so the handler is taken off before it is added, and
+		// again when this provider is destroyed.
+		PluginManager.PopupButtonClickEvent -= ClickButton;
 		PluginManager.PopupButtonClickEvent += ClickButton;
 			
 		if(Logger.DEBUG) Logger.Log("Finish LinkPopup Initialization");
+	}
+	
+	void OnDestroy()
+	{
+		PluginManager.PopupButtonClickEvent -= ClickButton;
 	}
 	
 	public void Initialize (string[] ids)

@@ -692,28 +692,30 @@ public class IOSPluginManager : PlatformPluginManager
 
     public override bool IsRecordingVideoPaused()
     {
+        bool result = false;
         if (kamcord)
         {
-            kamcord.IsRecordingVideoPaused();
+            result = kamcord.IsRecordingVideoPaused();
             if (Logger.DEBUG)
             {
                 Logger.Log("IsRecordingVideoPaused Possible");
             }
         }
-	    return false;
+	    return result;
     }
 
 	public override bool IsDuringRecordingVideo()
     {
+        bool result = false;
         if (kamcord)
         {
-            kamcord.IsDuringRecordingVideo();
+            result = kamcord.IsDuringRecordingVideo();
             if (Logger.DEBUG)
             {
                 Logger.Log("IsDuringRecordingVideo Possible");
             }
         }
-	    return false;
+	    return result;
     }
 
     public override void TakeThumbnail()
@@ -765,28 +767,30 @@ public class IOSPluginManager : PlatformPluginManager
 
     public override bool IsRecordingSupported()
     {
+        bool result = false;
         if (kamcord)
         {
-            kamcord.IsRecordingSupported();
+            result = kamcord.IsRecordingSupported();
             if (Logger.DEBUG)
             {
                 Logger.Log("IsRecordingSupported Possible");
             }
         }
-	    return false;
+	    return result;
     }
 
 	public override bool IsVideoManagerSupported()
     {
+        bool result = false;
         if (kamcord)
         {
-            kamcord.IsVideoManagerSupported();
+            result = kamcord.IsVideoManagerSupported();
             if (Logger.DEBUG)
             {
                 Logger.Log("IsVideoManagerSupported Possible");
             }
         }
-	    return false;
+	    return result;
     }
 
     public override void SetDisableCoreDevicesForVideoRecording(bool disabled)
@@ -1496,7 +1500,7 @@ public class IOSPluginManager : PlatformPluginManager
             {
                 Logger.Log("Now all ads are blocked, we must wait for unlock of ads");
             }
-            return true;
+            return false;
         }
         if (gameCenterDisplayed)
         {
@@ -1710,7 +1714,7 @@ public class IOSPluginManager : PlatformPluginManager
         Type objType;
         try
         {
-            objType = Type.GetType(provider.className);
+            objType = Type.GetType(provider.className, true);
         }
         catch(Exception)
         {
@@ -1787,7 +1791,7 @@ public class IOSPluginManager : PlatformPluginManager
         propeller.StartMatchEvent += OnPropellerStartMatch;
         propeller.UpdateChallengeCountEvent += OnPropellerUpdateChallengeCount;
         propeller.EndGUIEvent += OnPropellerEndGUI;
-        propeller.FalseBackFromBackgroundEvent += OnBackFromBackground;
+        propeller.FalseBackFromBackgroundEvent += BlockBackFromBackground;
         //SDK INIT
         //*************** Tapjoy***************
         if (!providers.ContainsKey("TJ") && !providers.ContainsKey("TapJoy") && deviceType != PMDeviceType.iPodTouch4)

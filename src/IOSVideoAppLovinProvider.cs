@@ -220,9 +220,10 @@ public class IOSVideoAppLovinProvider : MonoBehaviour, IAdsProvider
 		{
 			yield return new WaitForEndOfFrame();
 		}
-		// appLovin is not null-checked here, so this throws if Initialize found no
-		// IOSAppLovinProvider.
-		this.appLovin.CacheVideoAd();
+		if(this.appLovin != null)
+		{
+			this.appLovin.CacheVideoAd();
+		}
 	}
 
 	#endregion

@@ -96,8 +96,7 @@ public class IOSXPromoPlayHavenProvider : MonoBehaviour, IAdsProvider, ILocation
 			this.transform.parent = parent;
 		}
 
-		// If no IOSPlayHavenProvider exists when this runs, the plain show methods return false,
-		// but the location methods below throw.
+		// If no IOSPlayHavenProvider exists when this runs, every show method returns false.
 		this.playHaven = (IOSPlayHavenProvider) FindObjectOfType (typeof(IOSPlayHavenProvider));
 
 		if (Logger.DEBUG)
@@ -206,8 +205,7 @@ public class IOSXPromoPlayHavenProvider : MonoBehaviour, IAdsProvider, ILocation
 	#region ILocationAdsProvider implementation
 	
 	/// <summary>
-	/// Unlike ShowAd, playHaven is not null-checked, so calling this before Initialize, or with no
-	/// PlayHaven provider in the scene, throws.
+	/// As ShowAd, this returns false before Initialize, or with no PlayHaven provider in the scene.
 	/// </summary>
 	public bool ShowAdWithLocation (string location)
 	{
@@ -215,7 +213,11 @@ public class IOSXPromoPlayHavenProvider : MonoBehaviour, IAdsProvider, ILocation
 		{
 			Logger.Log("TRY SHOW CROSS PROMOTION WITH LOCATION =" + location);
 		}
-		return this.playHaven.ShowCrossPromotion(location);
+		if (this.playHaven != null)
+		{
+			return this.playHaven.ShowCrossPromotion(location);
+		}
+		return false;
 	}
 	
 	public bool ShowMoreGamesWithLocation (string location)

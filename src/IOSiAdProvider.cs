@@ -135,8 +135,10 @@ public class IOSiAdProvider : MonoBehaviour, IAdsProvider, IVideoAds
 		{
 			Logger.Log("BannerClicked iAd");
 		}
-		// Not null-checked, so this throws when no handler is subscribed.
-		this.FalseBackFromBackgroundEvent();
+		if (this.FalseBackFromBackgroundEvent != null)
+		{
+			this.FalseBackFromBackgroundEvent();
+		}
 		this.isBannerShow = false;
 	}
 	
@@ -280,6 +282,7 @@ public class IOSiAdProvider : MonoBehaviour, IAdsProvider, IVideoAds
 		if (this.isBannerViewShowed)
 		{
 			this.isBannerViewShowed = false;
+			AdBinding.destroyAdBanner();
 			StartCoroutine(WaitBeforeHideBanner());
 		}
 		else

@@ -134,6 +134,12 @@ public class InteractiveIconsProvider : MonoBehaviour, IAdsProvider {
             x = Screen.width / 2 - (iconSize + space) * size / 2 + space / 2 + iconSize / 2;
         }
 
+        // Places of a banner still shown are unregistered before the new ones are registered.
+        if (icons != null) {
+            for (int i = 0; i != icons.Length; i++) {
+                PluginManager.UnregisterInteractiveIconPlace((int)icons[i].x, (int)icons[i].y, 0);
+            }
+        }
         icons = new Vector2[size];
         for (int i = 0; i != size; i++) {
             icons[i].x = x + i * (space + iconSize);

@@ -42,7 +42,8 @@ public class LevelScore : IScore
 
 	/// <summary>
 	/// Progress toward the next star as a fraction; e.g. with max 5000, a score of 3750 gives
-	/// (3750-2500)/2500 = 0.5. Above max it measures the excess over max.
+	/// (3750-2500)/2500 = 0.5, and a score of 1250 gives 1250/2500 = 0.5. Above max it measures the
+	/// excess over max.
 	/// </summary>
 	public float CalculateStarsLimit()
 	{
@@ -60,7 +61,7 @@ public class LevelScore : IScore
 			return ( scoreResult - scoreForOneStar ) / ( bestScore - scoreForOneStar );
 		}
 		
-		return 1;
+		return scoreResult / scoreForOneStar;
 	
 	}
 

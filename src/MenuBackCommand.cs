@@ -31,6 +31,7 @@ public class MenuBackCommand : ButtonCommand
     private void OnDestroy()
     {
         MenuManager.Instance.MenuOpen -= HandleMenuManagerInstanceMenuOpen;
+        MenuManager.Instance.MenuClose -= HandleMenuManagerInstanceMenuClose;
     }
 
     private void HandleMenuManagerInstanceMenuOpen(Menu menu)

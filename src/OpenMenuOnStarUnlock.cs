@@ -16,6 +16,11 @@ public class OpenMenuOnStarUnlock : MonoBehaviour
 		StoreManager.Instance.ItemUnlockedWithStars += this.HandleStoreManagerInstanceItemUnlockedWithStars;		
 	}
 
+	private void OnDestroy ()
+	{
+		StoreManager.Instance.ItemUnlockedWithStars -= this.HandleStoreManagerInstanceItemUnlockedWithStars;
+	}
+
 	/// <summary>
 	/// Only the item set in the inspector opens the congratulations menu.
 	/// </summary>

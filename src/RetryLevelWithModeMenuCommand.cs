@@ -43,7 +43,7 @@ using IAP;
 
 				Settings.GameSettings.Instance.ResetLevelSettingsToLoaded(); // reset previous set level settings
 				int retryCount = PlayerPrefs.GetInt(PrefNamesInt.RetryCountSinceModePopup.ToString());
-				retryCount--; // decrement count of candidates for popup to inital value in order to do not show popup without waitning for next interval of ads show
+				retryCount = Mathf.Max(0, retryCount - 1); // decrement count of candidates for popup, not below its inital value 0, in order to do not show popup without waitning for next interval of ads show
 				PlayerPrefs.SetInt(PrefNamesInt.RetryCountSinceModePopup.ToString(), retryCount);
 
 			}

@@ -124,6 +124,7 @@ public class VipClub : MonoBehaviour
         Dimmer.Instance.DisableDimm(true);
         MenuManager.Instance.DisableMenu("VIP");
         MenuManager.Instance.EnableMenu("VIPThanks", true, false);
+        isSending = false;
     }
 
     private IEnumerator SendEmailToSerwerCor(string email)
@@ -140,7 +141,7 @@ public class VipClub : MonoBehaviour
         Debug.Log(www.text);
 
         // Only the text between <body> and </body> is compared. For example,
-        // "<html><body>done</body></html>" gives "done".
+        // "<html><body>done</body></html>" gives "done"; a reply without a body gives "".
         if (StripWwwData(www.text) == "done")
         {
             Debug.Log("DONE");
@@ -230,7 +231,8 @@ public class VipClub : MonoBehaviour
 
     private string StripWwwData(string s)
     {
-        return s.Split(new[] { "<body>", "</body>" }, StringSplitOptions.None)[1];
+        string[] parts = s.Split(new[] { "<body>", "</body>" }, StringSplitOptions.None);
+        return parts.Length > 1 ? parts[1] : string.Empty;
     }
 
     private IEnumerator HandleKeyboard()

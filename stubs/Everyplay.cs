@@ -1,6 +1,7 @@
 // Stands in for the Everyplay SDK (gameplay recording): it records, pauses and stops, keeps the
 // last recording with its metadata, writes a thumbnail file and loads it back as a blank texture,
-// and plays, shares or lists the recordings by printing them.
+// and plays, shares (uploads) or lists the recordings by printing them; a printed view is closed
+// at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,10 @@ public class Everyplay : MonoBehaviour
     public event Action<string> ThumbnailReadyAtFilePath;
     public event Action RecordingStarted;
     public event Action RecordingStopped;
+    public event Action<int> UploadDidStart;
+    public event Action<int, float> UploadDidProgress;
+    public event Action<int> UploadDidComplete;
+    public event Action WasClosed;
 
     bool recording;
     bool paused;
@@ -24,6 +29,7 @@ public class Everyplay : MonoBehaviour
     bool lowMemoryDevice;
     int maxRecordingMinutes;
     int thumbnails;
+    int uploads;
     string lastThumbnail;
     string pendingThumbnail;
 
@@ -151,14 +157,25 @@ public class Everyplay : MonoBehaviour
         Debug.Log("Everyplay: playing " + Describe());
     }
 
+    /// <summary>
+    /// The last recording is uploaded whole, as video number 1, 2, ... of this run.
+    /// </summary>
     public void ShowSharingModal()
     {
         Debug.Log("Everyplay: sharing " + Describe());
+        if (lastLength.HasValue)
+        {
+            int videoId = ++uploads;
+            if (UploadDidStart != null) UploadDidStart(videoId);
+            if (UploadDidProgress != null) UploadDidProgress(videoId, 1f);
+            if (UploadDidComplete != null) UploadDidComplete(videoId);
+        }
     }
 
     public void Show()
     {
         Debug.Log("Everyplay: video manager shown, " + (lastLength.HasValue ? "1 recording" : "no recordings"));
+        if (WasClosed != null) WasClosed();
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ public class EndScreenTests
         Assert.NotNull(GameObject.Find("EndGameMenu/ButtonsSuccess/Next"));
         Assert.Null(GameObject.Find("EndGameMenu/ButtonsFailure"));
         Assert.Null(GameObject.Find("EndGameMenu/ElementsFailure"));
-        foreach (string sound in new[] { "Star1", "Star2", "Star3", "Highscore" }) {
+        foreach (string sound in new[] { "Star1", "Star2", "Star3", "Highscore", "Star4" }) {
             Assert.Contains("audio: play " + sound, end);
         }
         Assert.Equal(0f, Time.timeScale);

@@ -49,7 +49,8 @@ public class EngineSceneTests
         Vector3 before = fly.position;
         Commands.Axis("Vertical", 1f);
         Commands.Axis("Vertical", 0f);
-        Assert.True((fly.position - before - fly.forward * 15f).magnitude < 0.01f);
+        // 15 units a second: one frame of 1/60 s.
+        Assert.True((fly.position - before - fly.forward * 0.25f).magnitude < 0.01f);
     }
 
     [Fact]

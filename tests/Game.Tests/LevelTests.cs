@@ -190,9 +190,13 @@ public class LevelTests
         BootPastTutorial();
         StoreManager.Instance.SetCurencyStarCount(13);
         Play(GameMode.SimpleParking, "level1");
+        // Only the game scene's watcher opens it, not the one of the menu scene left before.
+        int opened = 0;
+        MenuManager.Instance.MenuOpen += menu => { if (menu.name == "StarUnlockCongratulations") opened++; };
         Run(5, "Success");
         Commands.Wait(0.5f);
         Assert.NotNull(GameObject.Find("GameScene/StarUnlockCongratulations"));
+        Assert.Equal(1, opened);
     }
 
     [Fact]
@@ -232,11 +236,11 @@ public class LevelTests
         S.GameMode = GameMode.RoofStunt;
         Commands.Tap("GameMode/Close");
         Commands.Wait(0.5f);
-        Assert.Equal(-1, PlayerPrefs.GetInt(key));
+        Assert.Equal(0, PlayerPrefs.GetInt(key));
         Assert.Equal(GameMode.SimpleParking, S.GameMode);
         Assert.Equal("level2", S.LevelName);
 
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < 3; i++) {
             Commands.Tap("LevelHud/Retry");
         }
         Commands.Wait(0.5f);

@@ -8,12 +8,13 @@ using Xunit;
 public class VipTests : IDisposable
 {
     readonly GameServer server = new GameServer(true);
+    readonly int port;
 
     public VipTests()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         server.Start(port);
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "www.gamestudio.example=127.0.0.1:" + port);
@@ -77,6 +78,27 @@ public class VipTests : IDisposable
         TestHost.Restart();
         Commands.Wait(1);
         Assert.False(Open("VIP"));
+    }
+
+    [Fact]
+    public void ASendThatFailsEndsTheScreenAndTheNextSendGoesThrough()
+    {
+        Starts(3);
+        Commands.Tap("VIP/Mail");
+        Commands.Type("player@mail.example.org");
+        server.Stop();
+        Commands.Tap("VIP/Send");
+        Commands.Wait(1);
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.True(Open("VIPThanks"));
+        Assert.Equal(0, DoneVip());
+
+        server.Start(port);
+        Assert.True(CheckAgain());
+        Commands.Tap("VIP/Send");
+        Commands.Wait(1);
+        Assert.Equal(new[] { "player@mail.example.org" }, server.VipEmails);
+        Assert.Equal(1, DoneVip());
     }
 
     [Fact]
