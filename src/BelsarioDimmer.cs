@@ -107,13 +107,13 @@ public class BelsarioDimmer : MonoBehaviour
 	#endregion
 	
 	#region INTERNS
-	private void HandleMenuOpen (Menu obj)
+	private void HandleMenuOpen (Menu menu)
 	{
 		if (this.canUseDimmer)
 		{
 			// Matched by GameObject name with exact string equality; if names repeat, List.Find
 			// returns the first entry.
-			var dimMenu = this.menus.Find(dim => dim.menuName == obj.name);
+			var dimMenu = this.menus.Find(dim => dim.menuName == menu.name);
 			
 			if (dimMenu != null)
 			{
@@ -130,11 +130,11 @@ public class BelsarioDimmer : MonoBehaviour
 		}
 	}
 	
-	private void HandleMenuClose (Menu obj)
+	private void HandleMenuClose (Menu menu)
 	{
 		if (this.canUseDimmer)
 		{
-			var dimMenu = this.menus.Find(dim => dim.menuName == obj.name);
+			var dimMenu = this.menus.Find(dim => dim.menuName == menu.name);
 			
 			// Closing a menu fades out only if its entry asks for it; otherwise the dim stays
 			// until another menu event.

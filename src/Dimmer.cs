@@ -67,10 +67,10 @@ public class Dimmer : MonoBehaviour {
 
 	#region INTERNS
 
-	private void HandleMenuManagerInstanceMenuOpen (Menu obj)
+	private void HandleMenuManagerInstanceMenuOpen (Menu menu)
 	{
 		// Exact GameObject name match against the array through LINQ Contains.
-		if (this.dimmMenus.Contains(obj.name))
+		if (this.dimmMenus.Contains(menu.name))
 		{
 			this.StopAllCoroutines();
 			// Opening always fades from fully transparent, not from the current colors, so
@@ -79,9 +79,9 @@ public class Dimmer : MonoBehaviour {
 		}
 	}
 	
-	private void HandleMenuManagerInstanceMenuClose (Menu obj)
+	private void HandleMenuManagerInstanceMenuClose (Menu menu)
 	{
-		if (this.dimmMenus.Contains(obj.name))  
+		if (this.dimmMenus.Contains(menu.name))  
 		{
 			this.StopAllCoroutines();
 			this.StartCoroutine (this.LerpAlpha (colorsDimm, colorsTransparent));

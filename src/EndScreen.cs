@@ -258,9 +258,9 @@ public class EndScreen : MonoBehaviour
 		}
 	}
 
-	private void HandleMenuManagerInstanceMenuClosed (Menu obj)
+	private void HandleMenuManagerInstanceMenuClosed (Menu menu)
 	{
-		if (obj.name == "EndGameMenu")
+		if (menu.name == "EndGameMenu")
 		{
 		}
 	}

@@ -20,11 +20,11 @@ public class FloatPrefSwitchButtonCommand : SwitchButtonCommand
         SetValue(button.State);
     }
 
-    protected override void HandleButtonStateChange(bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange(bool state, SwitchButton button)
     {
-        base.HandleButtonStateChange(obj, button);
-        PlayerPrefs.SetFloat(pref.ToString(), obj ? 1f : 0f);
-        SetValue(obj);
+        base.HandleButtonStateChange(state, button);
+        PlayerPrefs.SetFloat(pref.ToString(), state ? 1f : 0f);
+        SetValue(state);
     }
 
     protected virtual void SetValue(bool val)

@@ -40,9 +40,9 @@ public class HelpWatcher : MonoBehaviour
 		GameManager.Instance.PauseLevel (true);
 	}
 
-	private void HandleMenuManagerInstanceMenuOpened (Menu obj)
+	private void HandleMenuManagerInstanceMenuOpened (Menu menu)
 	{
-		if (obj.name == this.menuName)
+		if (menu.name == this.menuName)
 		{ 
 			// Marked as seen on opening, not on closing. The level-load hook is removed, so help
 			// does not open again.
@@ -55,9 +55,9 @@ public class HelpWatcher : MonoBehaviour
 		}
 	}
 
-	private void HandleMenuClosed (Menu obj)
+	private void HandleMenuClosed (Menu menu)
 	{
-		if (obj.name == this.menuName)
+		if (menu.name == this.menuName)
 		{
 			// Unhooked so that later help closings do not unpause the level.
 			MenuManager.Instance.MenuClosed -= HandleMenuClosed;

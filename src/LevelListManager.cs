@@ -33,9 +33,9 @@ public class LevelListManager : MonoBehaviour
 		MenuManager.Instance.MenuOpen -= HandleMenuOpen;
 	}
 
-	private void HandleMenuOpen(Menu obj)
+	private void HandleMenuOpen(Menu openedMenu)
 	{
-		if (obj == menu)
+		if (openedMenu == menu)
 		{
 			UpdateAllLevelData();
 			ReloadList();

@@ -24,9 +24,9 @@ public class OpenMenuOnStarUnlock : MonoBehaviour
 	/// <summary>
 	/// Only the item set in the inspector opens the congratulations menu.
 	/// </summary>
-	private void HandleStoreManagerInstanceItemUnlockedWithStars (IAPItemID obj)
+	private void HandleStoreManagerInstanceItemUnlockedWithStars (IAPItemID unlockedID)
 	{
-		if (obj == itemID)
+		if (unlockedID == itemID)
 		{
 			MenuManager.Instance.EnableMenu("StarUnlockCongratulations", true, false);
 		}

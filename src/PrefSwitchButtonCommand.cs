@@ -20,11 +20,11 @@ public class PrefSwitchButtonCommand : SwitchButtonCommand
         SetValue(button.State);
     }
 
-    protected override void HandleButtonStateChange(bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange(bool state, SwitchButton button)
     {
-        base.HandleButtonStateChange(obj, button);
-        PlayerPrefs.SetInt(pref.ToString(), obj ? 1 : 0);
-        SetValue(obj);
+        base.HandleButtonStateChange(state, button);
+        PlayerPrefs.SetInt(pref.ToString(), state ? 1 : 0);
+        SetValue(state);
     }
 
     protected virtual void SetValue(bool val)

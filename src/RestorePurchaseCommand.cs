@@ -24,10 +24,10 @@ public class RestorePurchaseCommand : ButtonCommand
         StoreManager.Instance.Restore();
         }
 
-        private void HandleStoreManagerInstanceInAppPurchuaseSuccess(string obj)
+        private void HandleStoreManagerInstanceInAppPurchuaseSuccess(string iapID)
         {
             // Only the all-levels item unlocks anything here; other restored ids are ignored.
-            if (obj == IAPItemID.iap_level_all.ToString()) {
+            if (iapID == IAPItemID.iap_level_all.ToString()) {
                 StoreManager.Instance.UnlockAllLevels();
             }
         }

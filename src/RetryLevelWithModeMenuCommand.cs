@@ -27,18 +27,18 @@ using IAP;
 			MenuManager.Instance.MenuClosed -= HandleMenuManagerInstanceMenuClosed;
 		}
 
-		void HandleMenuManagerInstanceMenuOpened(Menu obj)
+		void HandleMenuManagerInstanceMenuOpened(Menu menu)
 		{
-			if (obj.name == menuName) {
+			if (menu.name == menuName) {
 				wasOpened = true;
 			}
 		}
 
-		void HandleMenuManagerInstanceMenuClosed(Menu obj)
+		void HandleMenuManagerInstanceMenuClosed(Menu menu)
 		{
 			// wasOpened makes only a close that follows an open of GameMode undo the settings and
 			// the count.
-			if (obj.name == menuName && wasOpened) {
+			if (menu.name == menuName && wasOpened) {
 
 
 				Settings.GameSettings.Instance.ResetLevelSettingsToLoaded(); // reset previous set level settings

@@ -24,32 +24,32 @@ public class SetSteeringLayoutHandCommand : SwitchButtonCommand
     /// The first Set event carries the saved hand. It becomes this switch's default once, and from
     /// then on the switch follows Changed events.
     /// </summary>
-    private void HandleSteeringButtonsControllInstanceSteeringHandSet(SteeringHand obj)
+    private void HandleSteeringButtonsControllInstanceSteeringHandSet(SteeringHand hand)
     {
         // Unsubscribing here makes the initial value apply only once.
         SteeringButtonsControll.Instance.SteeringHandSet -= HandleSteeringButtonsControllInstanceSteeringHandSet;
-        button.defaultState = obj == handValue;
+        button.defaultState = hand == handValue;
         button.SetStateWithoutEvent(button.defaultState);
         SteeringButtonsControll.Instance.SteeringHandChanged += HandleSteeringHandChanged;
     }
 
-    private void HandleSteeringHandChanged(SteeringHand obj)
+    private void HandleSteeringHandChanged(SteeringHand hand)
     {
-        Debug.Log("HAND "+obj);
-        if (button.State && obj != handValue) {
+        Debug.Log("HAND "+hand);
+        if (button.State && hand != handValue) {
             button.SetStateWithoutEvent(false);   
         }            
-        else if (!button.State && obj == handValue) {
+        else if (!button.State && hand == handValue) {
             button.SetStateWithoutEvent(true); 
         }
     }
 
-    protected override void HandleButtonStateChange (bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange (bool state, SwitchButton button)
 	{
-		base.HandleButtonStateChange(obj, button);
+		base.HandleButtonStateChange(state, button);
 		// Turning off does nothing by itself. When another hand's switch turns on, the hand
 		// changes and this switch is turned off in HandleSteeringHandChanged.
-		if(obj)
+		if(state)
 		{
 			SteeringButtonsControll.Instance.SetSteeringHand(handValue);
 		}

@@ -20,13 +20,13 @@ public class SetSteeringLayoutTypeCommand : SwitchButtonCommand
         }
     }
 
-    private void HandleSteeringTypeChanged(int obj)
+    private void HandleSteeringTypeChanged(int type)
     {
-        Debug.Log("TYPE CHANGE "+obj);
-        if (button.State && obj != typeValue) {
+        Debug.Log("TYPE CHANGE "+type);
+        if (button.State && type != typeValue) {
             button.SetStateWithoutEvent(false);   
         }            
-        else if (!button.State && obj == typeValue) {
+        else if (!button.State && type == typeValue) {
             button.SetStateWithoutEvent(true); 
         }
     }
@@ -35,22 +35,22 @@ public class SetSteeringLayoutTypeCommand : SwitchButtonCommand
     /// The first Set event carries the saved type. It is applied once as the default before the
     /// switch starts following Changed events.
     /// </summary>
-    private void HandleSteeringButtonsControllInstanceSteeringTypeSet(int obj)
+    private void HandleSteeringButtonsControllInstanceSteeringTypeSet(int type)
     {
         SteeringButtonsControll.Instance.SteeringTypeSet -= HandleSteeringButtonsControllInstanceSteeringTypeSet;
-        button.defaultState = typeValue == obj;
+        button.defaultState = typeValue == type;
         button.SetStateWithoutEvent(button.defaultState);
         // Called after the default state is set so initialisation sees the saved type.
         button.OnInit();
         SteeringButtonsControll.Instance.SteeringTypeChanged += HandleSteeringTypeChanged;
     }
 
-    protected override void HandleButtonStateChange (bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange (bool state, SwitchButton button)
 	{
-		base.HandleButtonStateChange(obj, button);
+		base.HandleButtonStateChange(state, button);
 		// Turning off does nothing; the newly chosen type's switch turns this one off in
 		// HandleSteeringTypeChanged.
-		if(obj)
+		if(state)
 		{
 			SteeringButtonsControll.Instance.SetSteeringType(typeValue);
 		}

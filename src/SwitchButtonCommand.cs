@@ -20,7 +20,7 @@ public class SwitchButtonCommand : MonoBehaviour {
 
     }
 
-    protected virtual void HandleButtonStateChange(bool obj, SwitchButton button)
+    protected virtual void HandleButtonStateChange(bool state, SwitchButton button)
     {
 
     }

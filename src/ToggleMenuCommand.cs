@@ -23,34 +23,34 @@ public class ToggleMenuCommand : SwitchButtonCommand
 
     }
 
-    protected override void HandleButtonStateChange(bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange(bool state, SwitchButton button)
     {
-        base.HandleButtonStateChange(obj, button);
+        base.HandleButtonStateChange(state, button);
         // Switching off closes only when the named menu is the current one, so it never closes
         // some other menu.
-        if (!obj && MenuManager.Instance.CurrentMenu != null && MenuManager.Instance.CurrentMenu.name == menuName) {
+        if (!state && MenuManager.Instance.CurrentMenu != null && MenuManager.Instance.CurrentMenu.name == menuName) {
             Disable();
         }
-        else if (obj) {
+        else if (state) {
             Enable();
         }
     }
 
-    protected virtual void HandleMenuManagerInstanceMenuOpen(Menu obj)
+    protected virtual void HandleMenuManagerInstanceMenuOpen(Menu menu)
     {
         // SetStateWithoutEvent keeps the switch in step with menus opened elsewhere without
         // calling HandleButtonStateChange and opening the menu again.
-        if (obj.name == menuName) {
+        if (menu.name == menuName) {
             if (!button.State) {
                 button.SetStateWithoutEvent(true);
             }
         }
     }
 
-    protected virtual void HandleMenuManagerInstanceMenuClose(Menu obj)
+    protected virtual void HandleMenuManagerInstanceMenuClose(Menu menu)
     {
         // Same for closes done elsewhere: the switch turns off silently.
-        if (obj.name == menuName) {
+        if (menu.name == menuName) {
             if (button.State) {
                 button.SetStateWithoutEvent(false);
             }

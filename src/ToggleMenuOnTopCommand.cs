@@ -38,28 +38,28 @@ public class ToggleMenuOnTopCommand : SwitchButtonCommand
         }       
     }
 
-    protected void HandleMenuManagerInstanceMenuOpen(Menu obj)
+    protected void HandleMenuManagerInstanceMenuOpen(Menu menu)
     {
-        if (obj.name == menuName) {
+        if (menu.name == menuName) {
             if (!button.State) {
                 button.SetStateWithoutEvent(true);
             }
         }
     }
 
-    protected void HandleMenuManagerInstanceMenuClose(Menu obj)
+    protected void HandleMenuManagerInstanceMenuClose(Menu menu)
     {
-        if (obj.name == menuName) {
+        if (menu.name == menuName) {
             if (button.State) {
                 button.SetStateWithoutEvent(false);
             }
         }
     }
 
-    protected override void HandleButtonStateChange(bool obj, SwitchButton button)
+    protected override void HandleButtonStateChange(bool state, SwitchButton button)
     {
-        base.HandleButtonStateChange(obj, button);
-        if (obj) {
+        base.HandleButtonStateChange(state, button);
+        if (state) {
             // Opens only from Closed and closes only from Open, so switching during a transition
             // does nothing.
             if (ServedMenu != null && servedMenu.CurrentMenuState == Menu.MenuState.Closed) {

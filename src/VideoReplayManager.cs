@@ -24,10 +24,10 @@ public class LoadVideoReplayThumbnail : MonoBehaviour {
         VideoReplayManager.Instance.ThumbnailError -= HandleThumbnailError;
     }
 
-    void HandleThumbnailLoaded (UnityEngine.Texture2D obj)
+    void HandleThumbnailLoaded (UnityEngine.Texture2D thumbnail)
     {
         Debug.Log("SETTING THUMBNAIL");
-        mat.mainTexture = obj;
+        mat.mainTexture = thumbnail;
     }
 
     void HandleThumbnailError ()
@@ -97,18 +97,18 @@ public class VideoReplayManager
         Everyplay.SharedInstance.SetMaxRecordingMinutesLength(5);
     }
 
-    void HandleMenuManagerInstanceMenuClosed(Menu obj)
+    void HandleMenuManagerInstanceMenuClosed(Menu menu)
     {
         // Only closing PauseMenu resumes; a pause caused by FaceCamWarning is not resumed here.
-        if (obj.name == "PauseMenu" && PluginManager.IsRecordingVideoPaused())
+        if (menu.name == "PauseMenu" && PluginManager.IsRecordingVideoPaused())
         {
             PluginManager.ResumeRecordingVideo();
         } 
     }
 
-    void HandleMenuManagerInstanceMenuOpen(Menu obj)
+    void HandleMenuManagerInstanceMenuOpen(Menu menu)
     {
-        if (obj.name == "PauseMenu" || obj.name == "FaceCamWarning")
+        if (menu.name == "PauseMenu" || menu.name == "FaceCamWarning")
         {
             PluginManager.PauseRecordingVideo();
         }

@@ -180,7 +180,7 @@ public class VipClub : MonoBehaviour
         }
     }
 
-    private void HandleSkipButtonButtonPressed(Button obj)
+    private void HandleSkipButtonButtonPressed(Button button)
     {
         // Skipping is permanent, the same as a successful send.
         DisableVIPForever();
