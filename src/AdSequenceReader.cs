@@ -323,8 +323,8 @@ public class Ad
 
     private bool GetAlwaysMoreGames()
     {
-        int atInd = adParams.IndexOf('$');
-        if (atInd != -1)
+        int moreGamesInd = adParams.IndexOf('$');
+        if (moreGamesInd != -1)
         {
             return true;
         }
@@ -407,23 +407,23 @@ public class Ad
         int ind = 0;
         for (int i = 0; i != oAlternative.Length; ++i)
         {
-            int atInd = adParams.IndexOf('&', ind);
-            if (atInd == -1)
+            int alternativeInd = adParams.IndexOf('&', ind);
+            if (alternativeInd == -1)
             {
                 oAlternative[i] = string.Empty;
             }
             else
             {
-                int symbol_ind = adParams.IndexOfAny(separatos, atInd + 1);
+                int symbol_ind = adParams.IndexOfAny(separatos, alternativeInd + 1);
                 if (symbol_ind == -1)
                 {
                     symbol_ind = adParams.Length;
                 }
 
-                oAlternative[i] = adParams.Substring(atInd + 1, symbol_ind - atInd - 1);
+                oAlternative[i] = adParams.Substring(alternativeInd + 1, symbol_ind - alternativeInd - 1);
             }
 
-            ind = atInd + 1;
+            ind = alternativeInd + 1;
         }
 
         return oAlternative;

@@ -234,11 +234,11 @@ public class AndroidChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationA
 			// ids needs at least two entries: app id first, then signature.
 			string appId = ids[0];
 			string appSignature = ids[1];
-			GameObject temp = null;
+			GameObject managerObject = null;
 			// The manager object is created before init and kept under the same parent as this
 			// provider.
-			temp = new GameObject("ChartboostManager", typeof(ChartboostAndroidManager));
-			if (parent!=null) temp.transform.parent = parent;
+			managerObject = new GameObject("ChartboostManager", typeof(ChartboostAndroidManager));
+			if (parent!=null) managerObject.transform.parent = parent;
 			ChartboostAndroid.init(appId, appSignature, true);
 			InitEventHandlers();
 			hasCachedInterestitial = false;

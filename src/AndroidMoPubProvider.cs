@@ -45,9 +45,9 @@ public class AndroidMoPubProvider : MonoBehaviour, IAdsProvider {
         Logger.Log("Mopub bannerAd: " + _bannerAdUnitId);
         Logger.Log("Mopub interstitalAd: " + _interstitialAdUnitId);
 		//för placering av MoPubAndroidManager i hierarkin
-		GameObject gameObject = new GameObject("MoPubAndroidManager", typeof(MoPubAndroidManager));
+		GameObject moPubManager = new GameObject("MoPubAndroidManager", typeof(MoPubAndroidManager));
 		if(parent != null){
-			gameObject.transform.parent = parent;
+			moPubManager.transform.parent = parent;
 		}
 		
 		// Failure events from MoPub are mapped onto this provider's own events: a banner failure

@@ -67,13 +67,13 @@ using UnityEngine;
     /// <summary>
     /// Wraps by 360 at most once, so -370 becomes -10, which the default limits then clamp to -2.
     /// </summary>
-    static float ClampAngle(float yawAngle, float min, float max)
+    static float ClampAngle(float angle, float min, float max)
     {
-        if (yawAngle < -360)
-            yawAngle += 360;
-        if (yawAngle > 360)
-            yawAngle -= 360;
-        return Mathf.Clamp(yawAngle, min, max);
+        if (angle < -360)
+            angle += 360;
+        if (angle > 360)
+            angle -= 360;
+        return Mathf.Clamp(angle, min, max);
     }
 
 

@@ -57,12 +57,12 @@ public class FastHash : MonoBehaviour
     {
         string deviceUniqueId = SystemInfo.deviceUniqueIdentifier;
         byte[] buffUnique = GetBytes(deviceUniqueId);
-        byte[] buffId = GetBytes(text);
+        byte[] buffText = GetBytes(text);
 
         // Cycles the shorter buffer; text must not be empty. A 20-char text and a 40-char id give
         // 40 and 80 bytes, so there are 80 steps. Steps 0–31 assign, and steps 32–79 XOR into the
         // 32-byte hash. If there are fewer than 32 steps, the remaining bytes stay zero.
-        int max = buffUnique.Length > buffId.Length ? buffUnique.Length : buffId.Length;
+        int max = buffUnique.Length > buffText.Length ? buffUnique.Length : buffText.Length;
 
         int uniqueCount = 0;
         int textCount = 0;
@@ -77,7 +77,7 @@ public class FastHash : MonoBehaviour
                 uniqueCount = 0;
             }
 
-            if (textCount >= buffId.Length)
+            if (textCount >= buffText.Length)
             {
                 textCount = 0;
             }
@@ -89,11 +89,11 @@ public class FastHash : MonoBehaviour
 
             if (i >= hashCount)
             {
-                hash[hashAdd] ^= (byte)(buffUnique[uniqueCount] ^ buffId[textCount]);
+                hash[hashAdd] ^= (byte)(buffUnique[uniqueCount] ^ buffText[textCount]);
             }
             else
             {
-                hash[hashAdd] = (byte)(buffUnique[uniqueCount] ^ buffId[textCount]);
+                hash[hashAdd] = (byte)(buffUnique[uniqueCount] ^ buffText[textCount]);
             }
 
             ++uniqueCount;
@@ -104,10 +104,10 @@ public class FastHash : MonoBehaviour
         return System.Convert.ToBase64String(hash);
     }
 
-    public static string Md5Sum(string strToEncrypt)
+    public static string Md5Sum(string strToHash)
     {
         UTF8Encoding ue = new UTF8Encoding();
-        byte[] bytes = ue.GetBytes(strToEncrypt);
+        byte[] bytes = ue.GetBytes(strToHash);
 
         // hash bytes
         MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();

@@ -142,10 +142,10 @@ public class IOSEveryplayAdsProvider : MonoBehaviour, IAdsProvider, IVideoAds
 		
 		// The Impact component sits on a child object, so it moves and is destroyed together with
 		// this provider.
-		GameObject parentObject = new GameObject("ApplifierImpactMobile", typeof(ApplifierImpactMobile));
-		parentObject.transform.parent = transform;
+		GameObject impactObject = new GameObject("ApplifierImpactMobile", typeof(ApplifierImpactMobile));
+		impactObject.transform.parent = transform;
 
-		impact = (ApplifierImpactMobile) parentObject.GetComponent(typeof(ApplifierImpactMobile));
+		impact = (ApplifierImpactMobile) impactObject.GetComponent(typeof(ApplifierImpactMobile));
 		
 		impact.debugModeEnabled = false;
 		impact.testModeEnabled = false;

@@ -410,9 +410,9 @@ public class IOSVungleProvider : MonoBehaviour, IAdsProvider, IKillShowedAd, IVi
 	/// </summary>
 	private int CalculatePointsForVideo()
 	{
-		string tempString = PluginManager.GetRemoteParameter("AL_POINTS_FOR_VIDEO");
+		string pointsParam = PluginManager.GetRemoteParameter("AL_POINTS_FOR_VIDEO");
 		int result;
-		if (tempString != string.Empty && int.TryParse(tempString, out result))
+		if (pointsParam != string.Empty && int.TryParse(pointsParam, out result))
 		{
 			if (result > 0)
 			{

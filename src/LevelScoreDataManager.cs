@@ -39,12 +39,12 @@ public class LevelScoreDataManager
 			var level = new SerializableDictionary<VehicleType, LevelScoreData>();
 			foreach (string entry in i < saved.Length ? saved[i].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries) : new string[0])
 			{
-				string[] v = entry.Split(',');
-				level[(VehicleType)int.Parse(v[0])] = new LevelScoreData {
-					levelState = (LevelState)int.Parse(v[1]),
-					scoreFinal = int.Parse(v[2]),
-					starCount = int.Parse(v[3]),
-					time = float.Parse(v[4], CultureInfo.InvariantCulture)
+				string[] fields = entry.Split(',');
+				level[(VehicleType)int.Parse(fields[0])] = new LevelScoreData {
+					levelState = (LevelState)int.Parse(fields[1]),
+					scoreFinal = int.Parse(fields[2]),
+					starCount = int.Parse(fields[3]),
+					time = float.Parse(fields[4], CultureInfo.InvariantCulture)
 				};
 			}
 			scores.Add(level);

@@ -6,20 +6,20 @@ using UnityEngine;
 public class SetTotalComment : Label 
 {
 	/// <summary>
-	/// The conditional text.
+	/// The total comments.
 	/// </summary>
-	private TotalComments conditionalText;
+	private TotalComments totalComments;
 	
 	private void Start ()
 	{
 		// A TotalComments must sit on the same object.
-		this.conditionalText = this.GetComponent <TotalComments> ();
+		this.totalComments = this.GetComponent <TotalComments> ();
 		GameManager.Instance.GameFinished += HandleGameFinished;
 	}
 	
 	private void HandleGameFinished ()
 	{
 		// The comment is picked from the final score and star count when the game finishes.
-		this.spriteFont.text = this.conditionalText.GetText (GameManager.Instance.Score.finalScore, GameManager.Instance.Score.StarCount);
+		this.spriteFont.text = this.totalComments.GetText (GameManager.Instance.Score.finalScore, GameManager.Instance.Score.StarCount);
 	}
 }

@@ -280,7 +280,7 @@ namespace IAP
         /// Removes itself so one popup click unlocks the screen exactly once; each popup subscribes
         /// again.
         /// </summary>
-        void DisableScreenLockAfterPopup(string s)
+        void DisableScreenLockAfterPopup(string button)
         {
             PluginManager.PopupButtonClickEvent -= DisableScreenLockAfterPopup;
             this.UnlockScreen();
@@ -515,16 +515,16 @@ namespace IAP
                     // Locked until a purchase callback's popup is dismissed.
                     LockScreen ();
 
-                    this.currentPopupQuestion = SetPopupQuestion(iapID);
+                    this.currentPopupQuestion = GetPopupQuestion(iapID);
 
                     if (currentPopupQuestion != null)
                     {
-                        Debug.Log("ZUBRIK IAP1: TRY PURCHASE: " + currentPurchuaseRequest.iapID.ToString());
+                        Debug.Log("ZUBRIK IAP1: TRY PURCHASE: " + currentPurchuaseRequest.iapID);
                         PluginManager.BuyInapp(currentPurchuaseRequest.iapID);
 
                     } else
                     {
-                        Debug.Log("ZUBRIK IAP2: TRY PURCHASE: " + currentPurchuaseRequest.iapID.ToString());
+                        Debug.Log("ZUBRIK IAP2: TRY PURCHASE: " + currentPurchuaseRequest.iapID);
                         PluginManager.BuyInapp(currentPurchuaseRequest.iapID);
                     }
                 }
@@ -548,7 +548,7 @@ namespace IAP
             }
         }
 
-        private PopupContent SetPopupQuestion(string iapID)
+        private PopupContent GetPopupQuestion(string iapID)
         {
             PopupContent popupContent;
 
@@ -568,7 +568,7 @@ namespace IAP
             {
                 EtceteraWrapper.ShowActivityView ();
 
-                Debug.Log("ZUBRIK IAP: TRY PURCHASE2: " + currentPurchuaseRequest.iapID.ToString());
+                Debug.Log("ZUBRIK IAP: TRY PURCHASE2: " + currentPurchuaseRequest.iapID);
                 PluginManager.BuyInapp(currentPurchuaseRequest.iapID);
             }
             else 

@@ -17,11 +17,11 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
-        internal static void Advance(float frame)
+        internal static void Advance(float frameTime)
         {
             frameCount++;
-            realtimeSinceStartup += frame;
-            deltaTime = frame * timeScale;
+            realtimeSinceStartup += frameTime;
+            deltaTime = frameTime * timeScale;
             time += deltaTime;
         }
 

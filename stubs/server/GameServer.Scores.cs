@@ -46,19 +46,19 @@ public partial class GameServer
         Dictionary<string, ScoreEntry> best = new Dictionary<string, ScoreEntry>();
         lock (Scores) {
             foreach (ScoreEntry entry in Scores) {
-                ScoreEntry b;
-                if (!best.TryGetValue(entry.Level, out b)) {
-                    b = best[entry.Level] = new ScoreEntry { Level = entry.Level };
+                ScoreEntry levelBest;
+                if (!best.TryGetValue(entry.Level, out levelBest)) {
+                    levelBest = best[entry.Level] = new ScoreEntry { Level = entry.Level };
                 }
-                if (entry.Time > 0 && (b.Time <= 0 || entry.Time < b.Time)) {
-                    b.Time = entry.Time;
+                if (entry.Time > 0 && (levelBest.Time <= 0 || entry.Time < levelBest.Time)) {
+                    levelBest.Time = entry.Time;
                 }
-                b.Score = Math.Max(b.Score, entry.Score);
+                levelBest.Score = Math.Max(levelBest.Score, entry.Score);
             }
         }
         StringBuilder text = new StringBuilder();
-        foreach (ScoreEntry b in best.Values) {
-            text.Append(b.Level).Append(';').Append(b.Time.ToString(CultureInfo.InvariantCulture)).Append(';').Append(b.Score.ToString(CultureInfo.InvariantCulture)).Append('\n');
+        foreach (ScoreEntry levelBest in best.Values) {
+            text.Append(levelBest.Level).Append(';').Append(levelBest.Time.ToString(CultureInfo.InvariantCulture)).Append(';').Append(levelBest.Score.ToString(CultureInfo.InvariantCulture)).Append('\n');
         }
         return text.ToString();
     }

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Choosing and playing levels: settings, level list, the run, retries, scores and unlocking.</summary>
 public class LevelTests
 {
-    static LevelSettings S
+    static LevelSettings Chosen
     {
         get { return GameSettings.Instance.levelSettings; }
     }
@@ -21,8 +21,8 @@ public class LevelTests
 
     static void Play(GameMode mode, string level)
     {
-        S.GameMode = mode;
-        S.LevelName = level;
+        Chosen.GameMode = mode;
+        Chosen.LevelName = level;
         UnitySceneManager.LoadUnityScene(UnitySceneManager.GameSceneName);
         Commands.Wait(0.1f);
     }
@@ -36,7 +36,7 @@ public class LevelTests
 
     static LevelScoreData Saved(GameMode mode, int index)
     {
-        return LevelScoreDataManager.Instance.LoadModeScores(mode, S.GameDifficulty, S.VehicleType)[index];
+        return LevelScoreDataManager.Instance.LoadModeScores(mode, Chosen.GameDifficulty, Chosen.VehicleType)[index];
     }
 
     static void OpenLevelList(GameMode mode)
@@ -70,9 +70,9 @@ public class LevelTests
         Assert.Null(GameObject.Find("Vehicle/ShownDefaultVehicle"));
 
         TestHost.Restart();
-        Assert.Equal(GameMode.RoofSports, S.GameMode);
-        Assert.Equal(GameDifficulty.Hard, S.GameDifficulty);
-        Assert.Equal(VehicleType.Nissan370z, S.VehicleType);
+        Assert.Equal(GameMode.RoofSports, Chosen.GameMode);
+        Assert.Equal(GameDifficulty.Hard, Chosen.GameDifficulty);
+        Assert.Equal(VehicleType.Nissan370z, Chosen.VehicleType);
     }
 
     [Fact]
@@ -82,7 +82,7 @@ public class LevelTests
         Commands.Tap("MainMenu/Tutorial");
         Commands.Wait(0.5f);
         Commands.Tap("Help/Close");
-        Assert.Equal(GameMode.Tutorial, S.GameMode);
+        Assert.Equal(GameMode.Tutorial, Chosen.GameMode);
         Run(5, "Success");
         Commands.Wait(3);
         Commands.Tap("TutorialEnd/Continue");
@@ -110,8 +110,8 @@ public class LevelTests
         Assert.Equal("menu", Application.loadedLevelName);
         Commands.Tap("LevelSelect/Level1");
         Assert.Equal("game_City", Application.loadedLevelName);
-        Assert.Equal(GameMode.RoofStunt, S.GameMode);
-        Assert.Equal("level1", S.LevelName);
+        Assert.Equal(GameMode.RoofStunt, Chosen.GameMode);
+        Assert.Equal("level1", Chosen.LevelName);
     }
 
     [Fact]
@@ -233,12 +233,12 @@ public class LevelTests
         Commands.Wait(0.5f);
         Assert.NotNull(GameObject.Find("GameMode"));
         Assert.Equal(0, PlayerPrefs.GetInt(key));
-        S.GameMode = GameMode.RoofStunt;
+        Chosen.GameMode = GameMode.RoofStunt;
         Commands.Tap("GameMode/Close");
         Commands.Wait(0.5f);
         Assert.Equal(0, PlayerPrefs.GetInt(key));
-        Assert.Equal(GameMode.SimpleParking, S.GameMode);
-        Assert.Equal("level2", S.LevelName);
+        Assert.Equal(GameMode.SimpleParking, Chosen.GameMode);
+        Assert.Equal("level2", Chosen.LevelName);
 
         for (int i = 0; i < 3; i++) {
             Commands.Tap("LevelHud/Retry");
@@ -246,7 +246,7 @@ public class LevelTests
         Commands.Wait(0.5f);
         Commands.Tap("GameMode/RoofLicense");
         Assert.Equal("game_Harbour", Application.loadedLevelName);
-        Assert.Equal("level1", S.LevelName);
+        Assert.Equal("level1", Chosen.LevelName);
     }
 
     [Fact]
@@ -257,7 +257,7 @@ public class LevelTests
         Run(5, "Success");
         Commands.Wait(3);
         Commands.Tap("EndGameMenu/ButtonsSuccess/Next");
-        Assert.Equal("level2", S.LevelName);
+        Assert.Equal("level2", Chosen.LevelName);
         Assert.Equal("game_Desert", Application.loadedLevelName);
     }
 

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>Menus, their button commands and the touch input, through the menu scene's buttons.</summary>
 public class MenuTests
 {
-    static Menu M(string name)
+    static Menu MenuNamed(string name)
     {
         return MenuManager.Instance.GetMenu(name);
     }
@@ -33,22 +33,22 @@ public class MenuTests
         TestHost.Boot();
         List<string> log = Events();
         Commands.Tap("MainMenu/Info");
-        Assert.True(M("Info").IsAnimating);
+        Assert.True(MenuNamed("Info").IsAnimating);
         Assert.Equal(new[] { "open Info" }, log);
         Commands.Wait(0.3f);
         Assert.Equal(new[] { "open Info", "opened Info" }, log);
-        Assert.Equal(Menu.MenuState.Open, M("Info").CurrentMenuState);
+        Assert.Equal(Menu.MenuState.Open, MenuNamed("Info").CurrentMenuState);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
 
         Commands.Tap("MainMenu/News");
         Commands.Wait(0.3f);
-        Assert.True(M("News").gameObject.activeSelf && M("MainMenu").gameObject.activeSelf);
+        Assert.True(MenuNamed("News").gameObject.activeSelf && MenuNamed("MainMenu").gameObject.activeSelf);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
 
         Commands.Tap("MainMenu/About");
         Commands.Wait(0.3f);
-        Assert.False(M("MainMenu").gameObject.activeSelf);
-        Assert.Equal(Menu.MenuState.Closed, M("MainMenu").CurrentMenuState);
+        Assert.False(MenuNamed("MainMenu").gameObject.activeSelf);
+        Assert.Equal(Menu.MenuState.Closed, MenuNamed("MainMenu").CurrentMenuState);
         Assert.Equal("About", MenuManager.Instance.CurrentMenu.name);
     }
 
@@ -58,12 +58,12 @@ public class MenuTests
         TestHost.Boot();
         Time.timeScale = 0;
         Commands.Tap("MainMenu/Extras");
-        Assert.True(M("Extras").transform.position.x > 7.5f);
-        Assert.True(M("MainMenu").transform.position.x < 0);
+        Assert.True(MenuNamed("Extras").transform.position.x > 7.5f);
+        Assert.True(MenuNamed("MainMenu").transform.position.x < 0);
         Commands.Wait(0.3f);
-        Assert.Equal(Vector3.zero, M("Extras").transform.position);
-        Assert.Equal(Vector3.zero, M("MainMenu").transform.position);
-        Assert.False(M("MainMenu").gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, MenuNamed("Extras").transform.position);
+        Assert.Equal(Vector3.zero, MenuNamed("MainMenu").transform.position);
+        Assert.False(MenuNamed("MainMenu").gameObject.activeSelf);
         Assert.Equal("Extras", MenuManager.Instance.CurrentMenu.name);
     }
 
@@ -74,12 +74,12 @@ public class MenuTests
         Commands.Tap("MainMenu/Info");
         Commands.Tap("Info/Close");
         Commands.Wait(0.3f);
-        Assert.Equal(Menu.MenuState.Open, M("Info").CurrentMenuState);
+        Assert.Equal(Menu.MenuState.Open, MenuNamed("Info").CurrentMenuState);
         Commands.Tap("Info/Close");
-        Assert.Equal(Menu.MenuState.Open, M("Info").CurrentMenuState);
+        Assert.Equal(Menu.MenuState.Open, MenuNamed("Info").CurrentMenuState);
         Commands.Wait(0.3f);
-        Assert.Equal(Menu.MenuState.Closed, M("Info").CurrentMenuState);
-        Assert.False(M("Info").gameObject.activeSelf);
+        Assert.Equal(Menu.MenuState.Closed, MenuNamed("Info").CurrentMenuState);
+        Assert.False(MenuNamed("Info").gameObject.activeSelf);
     }
 
     [Fact]
@@ -91,10 +91,10 @@ public class MenuTests
         Commands.Tap("MainMenu/About");
         Commands.Wait(0.3f);
         Commands.Tap("TopBar/Back");
-        Assert.True(M("About").transform.position.x > 0);
+        Assert.True(MenuNamed("About").transform.position.x > 0);
         Commands.Wait(0.3f);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
-        Assert.False(M("About").gameObject.activeSelf);
+        Assert.False(MenuNamed("About").gameObject.activeSelf);
         Commands.Tap("TopBar/Back");
         Commands.Wait(0.3f);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
@@ -115,7 +115,7 @@ public class MenuTests
         Commands.Tap("TopBar/Back");
         Commands.Wait(0.3f);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
-        Assert.False(M("About").gameObject.activeSelf);
+        Assert.False(MenuNamed("About").gameObject.activeSelf);
     }
 
     [Fact]
@@ -130,7 +130,7 @@ public class MenuTests
         Assert.Equal("Help", MenuManager.Instance.CurrentMenu.name);
         Commands.Tap("TopBar/HelpToggle");
         Commands.Wait(0.3f);
-        Assert.False(help.State || M("Help").gameObject.activeSelf);
+        Assert.False(help.State || MenuNamed("Help").gameObject.activeSelf);
         Assert.Equal("MainMenu", MenuManager.Instance.CurrentMenu.name);
 
         Commands.Tap("MainMenu/News");
@@ -138,8 +138,8 @@ public class MenuTests
         Commands.Wait(0.3f);
         Commands.Tap("TopBar/NewsToggle");
         Commands.Wait(0.3f);
-        Assert.False(news.State || M("News").gameObject.activeSelf);
-        Assert.True(M("MainMenu").gameObject.activeSelf);
+        Assert.False(news.State || MenuNamed("News").gameObject.activeSelf);
+        Assert.True(MenuNamed("MainMenu").gameObject.activeSelf);
     }
 
     [Fact]
@@ -221,7 +221,7 @@ public class MenuTests
         Commands.Tap("Extras/Bounce");
         Assert.True(animation.isPlaying);
         Assert.Equal("Bounce", animation.clip);
-        Assert.True(M("Info").gameObject.activeSelf);
+        Assert.True(MenuNamed("Info").gameObject.activeSelf);
     }
 
     [Fact]
@@ -244,7 +244,7 @@ public class MenuTests
         Mesh background = GameObject.Find("Background").GetComponent<MeshFilter>().sharedMesh;
         Dimmer.Instance.EnableDimm(true);
         Commands.Tap("MainMenu/Info");
-        Assert.False(M("Info").gameObject.activeSelf);
+        Assert.False(MenuNamed("Info").gameObject.activeSelf);
         Dimmer.Instance.DisableDimm(true);
         Commands.Wait(0.3f);
         Assert.Equal(0f, dim.colors[0].a);
@@ -279,7 +279,7 @@ public class MenuTests
         Touch(at + new Vector3(1.6f, 0, 0), TouchPhase.Moved);
         Touch(at + new Vector3(1.6f, 0, 0), TouchPhase.Ended);
         Assert.True(bounce.GetComponent<exSpriteAnimation>().isPlaying);
-        Assert.False(M("Info").gameObject.activeSelf);
+        Assert.False(MenuNamed("Info").gameObject.activeSelf);
     }
 
     [Fact]
@@ -288,6 +288,6 @@ public class MenuTests
         TestHost.Boot();
         GameObject.Find("MainMenu/Info").GetComponent<Button>().enabled = false;
         Commands.Tap("MainMenu/Info");
-        Assert.False(M("Info").gameObject.activeSelf);
+        Assert.False(MenuNamed("Info").gameObject.activeSelf);
     }
 }

@@ -21,7 +21,7 @@ public class PlatformTests
     {
         TestHost.Boot();
         string pressed = null;
-        AdActionString handler = b => pressed = b;
+        AdActionString handler = label => pressed = label;
         PluginManager.PopupButtonClickEvent += handler;
         try {
             string shown = TestHost.Capture(() => PluginManager.ShowPopup("Title", "Message", "OK"));
