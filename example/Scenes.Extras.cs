@@ -29,8 +29,7 @@ public static partial class Scenes
         GameObject cameraObject = Child(root, "MainCamera", typeof(Camera));
         cameraObject.tag = "MainCamera";
         CarCameras chase = cameraObject.AddComponent<CarCameras>();
-        Transform vehicle = root.transform.Find("Vehicle");
-        chase.target = vehicle;
+        chase.target = root.transform.Find("Vehicle");
         chase.distance = 8;
         chase.pitchAngle = 15;
         Child(root, "FlyCamera", typeof(FlyThrough));

@@ -12,8 +12,7 @@ public static partial class Scenes
     static partial void MenuSceneSettings(GameObject root)
     {
         AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
-        string[] sounds = Enum.GetNames(typeof(Sound));
-        audio.sounds = Array.ConvertAll(sounds, s => new AudioClip(s));
+        audio.sounds = Array.ConvertAll(Enum.GetNames(typeof(Sound)), s => new AudioClip(s));
         audio.music = new AudioClip("MenuMusic");
         Child(root, "PlayerInput", typeof(PlayerInput));
 

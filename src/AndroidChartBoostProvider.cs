@@ -253,8 +253,7 @@ public class AndroidChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationA
 
 		public AdType[] GetAdTypes ()
 		{
-			AdType[] result = new AdType[1];
-			return result;
+			return new AdType[1];
 		}
 
 		public bool ShowAd ()

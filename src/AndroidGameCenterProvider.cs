@@ -166,7 +166,7 @@ public class AndroidGameCenterProvider : MonoBehaviour {
             }
         }
 
-        OnGetWorldRankSucesfull(sendRank + String.Empty, String.Empty);
+        OnGetWorldRankSucesfull(sendRank, String.Empty);
     }
 
     private void FailToReciveWorldRank(string error) {
@@ -199,7 +199,7 @@ public class AndroidGameCenterProvider : MonoBehaviour {
 
         Debug.Log("[PM] [PGM] Start Initialization");
         // A GPGManager must exist in the scene for the plugin's callbacks to be raised.
-        var go = new GameObject("GPGManager", typeof(GPGManager));
+        new GameObject("GPGManager", typeof(GPGManager));
 
         PlayGameServices.enableDebugLog(true);
 

@@ -226,12 +226,9 @@ public class AndroidKamcordProvider : MonoBehaviour {
                 break;
         }
 
-        Dictionary<string, object> metadataProperties;
         Dictionary<string, object> body = new Dictionary<string, object>();
         body.Add(key, metadataValue);
-        metadataProperties = body;
-
-        Kamcord.SetVideoMetadata(metadataProperties);
+        Kamcord.SetVideoMetadata(body);
     }
 
     public void SetDisableCoreDevicesForVideoRecording(bool disabled) {

@@ -155,7 +155,7 @@ public class GameManager : MonoBehaviour
 		isRunning = false;
 		GameResult = result;
 
-		Score = gameMode == GameMode.RoofDriftFreestyle || gameMode == GameMode.RoofDriftTraining ? (IScore)new DriftLevelScore() : new LevelScore();
+		Score = gameMode == GameMode.RoofDriftFreestyle || gameMode == GameMode.RoofDriftTraining ? new DriftLevelScore() : new LevelScore();
 		Score.CalculatePoints();
 		Score.isFirst = CurrentScoreData.scoreFinal == 0;
 		Score.isHighscore = Score.finalScore > CurrentScoreData.scoreFinal;

@@ -253,8 +253,6 @@ public class IOSChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationAdsPr
 		string appKey = ids[0];
 		string appSign = ids[1];
 
-		GameObject parentObject = null;
-		
 		if(Logger.DEBUG)
 		{
 			Logger.Log("Finish ChartBoost Initialization");
@@ -268,8 +266,7 @@ public class IOSChartBoostProvider : MonoBehaviour, IAdsProvider, ILocationAdsPr
 
 	public AdType[] GetAdTypes()
 	{
-		AdType[] types = new AdType[1];
-		return types;
+		return new AdType[1];
 	}
 
 	public bool ShowAd()

@@ -177,8 +177,7 @@ public class IOSEveryplayAdsProvider : MonoBehaviour, IAdsProvider, IVideoAds
 
 	public AdType[] GetAdTypes()
 	{
-		AdType[] types = new AdType[1];
-		return types;
+		return new AdType[1];
 	}
 
 	public bool ShowAd()

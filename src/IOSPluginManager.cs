@@ -1633,7 +1633,7 @@ public class IOSPluginManager : PlatformPluginManager
         go = new GameObject("ValvitixAdsProvider", new Type[] { typeof(ValvitixAdsProvider) });
         // This provider's events are wired, but it is not added to providers, so no sequence entry
         // can pick it by tag.
-        IAdsProvider valvitix = (IAdsProvider)go.GetComponent<ValvitixAdsProvider>();
+        IAdsProvider valvitix = go.GetComponent<ValvitixAdsProvider>();
         ((IProvider)valvitix).Initialize(base.transform, null);
         valvitix.EndOfAdEvent += EndOfAd;
         valvitix.BannerIsNotShownEvent += OnBannerIsNotShown;

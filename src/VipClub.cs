@@ -204,12 +204,11 @@ public class VipClub : MonoBehaviour
             return false;
         }
 
-        string inputEmail = text;
         const string strRegex = "^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\." +
                                 "[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\" +
                                 ".)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\\]?)$";
         var re = new Regex(strRegex);
-        if (re.IsMatch(inputEmail))
+        if (re.IsMatch(text))
             return true;
         else
             return false;

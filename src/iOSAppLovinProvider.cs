@@ -276,8 +276,7 @@ public class IOSAppLovinProvider: MonoBehaviour, IAdsProvider, IKillShowedAd
 
 	public AdType[] GetAdTypes()
 	{
-		AdType[] types = new AdType[1];
-		return types;
+		return new AdType[1];
 	}
 
 	public bool ShowAd()

@@ -427,9 +427,8 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float half = orthographicSize;
-            float sx = (position.x / Screen.width - 0.5f) * 2f * half * aspect;
-            float sy = (position.y / Screen.height - 0.5f) * 2f * half;
+            float sx = (position.x / Screen.width - 0.5f) * 2f * orthographicSize * aspect;
+            float sy = (position.y / Screen.height - 0.5f) * 2f * orthographicSize;
             return transform.position + transform.right * sx + transform.up * sy + transform.forward * position.z;
         }
 
@@ -437,9 +436,8 @@ namespace UnityEngine
         {
             Vector3 d = position - transform.position;
             float depth = Vector3.Dot(d, transform.forward);
-            float half = orthographicSize;
-            float sx = Vector3.Dot(d, transform.right) / (2f * half * aspect);
-            float sy = Vector3.Dot(d, transform.up) / (2f * half);
+            float sx = Vector3.Dot(d, transform.right) / (2f * orthographicSize * aspect);
+            float sy = Vector3.Dot(d, transform.up) / (2f * orthographicSize);
             return new Vector3((sx + 0.5f) * Screen.width, (sy + 0.5f) * Screen.height, depth);
         }
 
