@@ -591,9 +591,9 @@ public class EndScreen : MonoBehaviour
 		
 		if (this.starsPlayed == 3)
 		{
-			// Star n, counted from 0, plays the Sound with value 3 + n, so three stars play 3, 4
-			// and 5; this plays value 6. Reordering the Sound enum changes them.
-			AudioManager.Instance.Play((Sound)(3 + this.starsPlayed));
+			// Star n, counted from 0, plays Star1 + n, so three stars play Star1, Star2 and Star3;
+			// this plays Star4.
+			AudioManager.Instance.Play(Sound.Star1 + this.starsPlayed);
 		}
 		
 
@@ -644,7 +644,7 @@ public class EndScreen : MonoBehaviour
 		if (state)
 		{
 			// The sound is chosen before the count goes up.
-			AudioManager.Instance.Play ((Sound)(3 + this.starsPlayed));
+			AudioManager.Instance.Play (Sound.Star1 + this.starsPlayed);
 			this.starsPlayed++;
 		}
 

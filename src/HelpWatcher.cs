@@ -11,7 +11,7 @@ public class HelpWatcher : MonoBehaviour
 	private void Start()
 	{
 		// A missing key reads as 0, so on first play the events are hooked.
-		if (PlayerPrefs.GetInt (PrefNamesInt.WasHelpOpened.ToString ()) == 0)
+		if (PlayerPrefs.GetInt (PrefNamesInt.WasHelpOpened.ToString ()) == (int)GeneralStates.False)
 		{
 			MenuManager.Instance.MenuOpened += HandleMenuManagerInstanceMenuOpened;
 			MenuManager.Instance.MenuClosed += HandleMenuClosed;

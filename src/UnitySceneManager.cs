@@ -81,7 +81,7 @@ public class UnitySceneManager
         // The async path never updates it.
         LastLoadedScene = Application.loadedLevelName;
 
-        // Only devices rated above Mid get the scenery-specific scene, e.g. "game_" plus
+        // Only devices rated above Medium get the scenery-specific scene, e.g. "game_" plus
         // SceneryName; others load plain "game".
         if( sceneName == GameSceneName &&
 		   (Performance.DevicePerformance.Instance.PerformanceClass > Performance.DevicePerformanceClass.Medium) )

@@ -195,14 +195,13 @@ public class VideoReplayManager
     }
 
     /// <summary>
-    /// Needs a performance class above 2 as well as plugin support. The enum's integer value is
-    /// compared.
+    /// Needs a performance class above Medium as well as plugin support.
     /// </summary>
     public bool IsRecoringSupported()
     {
-        int modelRating = (int)Performance.DevicePerformance.Instance.PerformanceClass;
+        Performance.DevicePerformanceClass modelRating = Performance.DevicePerformance.Instance.PerformanceClass;
 
-        return (( modelRating > 2) && (IsViewingSupported()));
+        return (( modelRating > Performance.DevicePerformanceClass.Medium) && (IsViewingSupported()));
     }
 
     public void TakeThumbnail()
