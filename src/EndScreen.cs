@@ -267,7 +267,7 @@ public class EndScreen : MonoBehaviour
 
 	/// <summary>
 	/// Only the first touch after a finish counts. StopCoroutine by name stops only coroutines
-	/// started by that same name, as at 955.
+	/// started by that same name.
 	/// </summary>
 	private void HandleObserverColliderTouchUp (ObserverTouch touch)
 	{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Same shapes as PMAction, kept as a separate type, so the two are not interchangeable.
+/// Same shapes as AdAction, kept as a separate type, so the two are not interchangeable.
 /// </summary>
 public delegate void PMNAction<T>(T t);
 

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The start, the scene choice and the first commit's own rules that need no other part.</summary>
+/// <summary>The start, the scene choice and the game.s own rules that need no scene.</summary>
 public class CoreTests
 {
     [Fact]

@@ -4,12 +4,11 @@ using Xunit;
 /// <summary>The settings menu: sound and music, gearshift, steering hand and layout.</summary>
 public class SettingsTests
 {
-    /// <summary>A first start, the tutorial skipped, the settings menu open.</summary>
+    /// <summary>A first start past the tutorial, the settings menu open.</summary>
     static void OpenSettings(bool firstStart = true)
     {
         if (firstStart) {
             TestHost.Boot();
-            Commands.Tap("Tutorial/Skip");
             Commands.Wait(0.5f);
         } else {
             TestHost.Restart();
